@@ -62,6 +62,9 @@ namespace UnityEngine
         public static GameObject FindGameObjectWithTag(string tag) =>
             Host.objects.FirstOrDefault(g => g.tag == tag && g.activeInHierarchy);
 
+        public static GameObject[] FindGameObjectsWithTag(string tag) =>
+            Host.objects.Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
+
         public void SendMessage(string methodName) => Host.Send(this, methodName, null);
     }
 }
