@@ -94,6 +94,7 @@ public class GameManagerInWorldMap : MonoBehaviour {
 				if (Mathf.Abs (MainChar.transform.position.y - EndBonus.y) < 0.1f) {
 					checkStartBonus = false;
 					StartEndPointMove (PointMove [endPoint].transform.position);
+					MovePlayer (startPoint, endPoint);
 					Debug.Log ("???????????????????");
 				} else {
 					MoveStartPointEndBonus (StartBonus, EndBonus);
