@@ -114,6 +114,127 @@ public class RollingTests : SceneTest
         Near(new Vector3(0.02f, -0.08f), Step(5, 3));
     }
 
+    // A 2 x 1 log on the ground at (x, 0.5): Default walls, the player (9) on top, crates on 11.
+    static RollingWood Log(float x, float y = 0.5f)
+    {
+        var go = Asleep("RollingWood", x, y);
+        go.layer = 28;
+        go.AddComponent<BoxCollider2D>().size = new Vector2(2, 1);
+        go.AddComponent<ControllerEnemy>().PlatformMask = 1;
+        go.AddComponent<tk2dSpriteAnimator>();
+        var kill = new GameObject("KillEnemy");
+        kill.transform.SetParent(go.transform);
+        var w = go.AddComponent<RollingWood>();
+        w._controller = go.GetComponent<ControllerEnemy>();
+        w.movingPlatforms = go.AddComponent<MovingPlatforms>();
+        w.KillEnemy = kill;
+        w.Speed = 2;
+        w.LayerMaskGround = 1;
+        w.LayerMaskPlayer = 1 << PlayerLayer;
+        w.LayerThung = 1 << 11;
+        w.RayLength = 1;
+        w.RayLengthRL = 0.3f;
+        w.offSet2 = 1.05f;
+        w.offSetY = 0.6f;
+        w.offSetT = 1;
+        w.LengthT = 2;
+        w.LengthThungRL = 0.5f;
+        go.SetActive(true);
+        return w;
+    }
+
+    static MainCharacter Rider(float x)
+    {
+        var player = Player(x, 1.5f);
+        player._controller.PlatformMask = 1 | 1 << 19 | 1 << 28;
+        Host.Step(3);
+        return player;
+    }
+
+    static string Clip(Component c) => c.GetComponent<tk2dSpriteAnimator>().CurrentClipName;
+
+    [Fact]
+    public void PlayerOnTopPushingRollsTheLogWhichCarriesItThenTheLogStopsWhenItLeaves()
+    {
+        Box("Ground", 0, -0.5f, 40, 1);
+        var log = Log(0);
+        var player = Rider(0);
+        Assert.Equal(19, log.gameObject.layer);
+        Assert.Equal("Idle", Clip(log));
+
+        player.SetHorizontalMove(1);
+        player.RunStart();
+        Host.Run(0.1f);
+        Assert.Equal("Rolling", Clip(log));
+        Assert.True(log.KillEnemy.activeSelf);
+        Near(new Vector3(2, 0), log.movingPlatforms.SpeedMovingPlatforms);
+        Assert.InRange(log.transform.position.x, 0.15f, 0.21f);
+        Assert.InRange(player.transform.position.x, 0.75f, 0.93f); // 6 of its own and 2 of the log's a second
+
+        Host.Run(1);
+        Assert.Equal("Idle", Clip(log));
+        Assert.False(log.KillEnemy.activeSelf);
+        Assert.Equal(Vector2.zero, log.movingPlatforms.SpeedMovingPlatforms);
+        Assert.Equal(28, log.gameObject.layer);
+        float x = log.transform.position.x;
+        Host.Run(0.5f);
+        Assert.Equal(x, log.transform.position.x, 3);
+    }
+
+    [Fact]
+    public void LogDoesNotRollIntoAWallNorForAFrozenPlayerButRollsAwayFromTheWall()
+    {
+        Box("Ground", 0, -0.5f, 40, 1);
+        Box("Wall", 1.7f, 1, 1, 2);
+        var log = Log(0);
+        var player = Rider(0);
+        player.BehaviorState.CanMoveFreely = false;
+        player.SetHorizontalMove(1);
+        player.RunStart();
+        Host.Run(0.3f);
+        Assert.Equal("Idle", Clip(log));
+        Assert.Equal(0, log.transform.position.x, 3);
+
+        player.BehaviorState.Frozen = true;
+        player.SetHorizontalMove(-1);
+        player.RunStart();
+        Host.Run(0.3f);
+        Assert.Equal("Idle", Clip(log));
+        Assert.Equal(0, log.transform.position.x, 3);
+
+        player.BehaviorState.Frozen = false;
+        Host.Run(0.3f);
+        Assert.Equal("Rolling", Clip(log));
+        Near(new Vector3(-2, 0), log.movingPlatforms.SpeedMovingPlatforms);
+        Assert.True(log.transform.position.x < -0.4f);
+    }
+
+    [Fact]
+    public void CratePushesTheLogAwayAndACrateBelowTurnsItsGravityOff()
+    {
+        Box("Ground", 0, -0.5f, 40, 1);
+        Player(-10, 0.5f);
+        Box("CrateLeft", -1.4f, 0.5f, 1, 1, 11);
+        var log = Log(0);
+        Host.Step(2);
+        Assert.Equal(-5, log._controller.Gravity);
+        Assert.True(log.transform.position.x > 0.01f);
+        Near(new Vector3(2, 0), log.movingPlatforms.SpeedMovingPlatforms);
+
+        Box("CrateRight", 11.4f, 0.5f, 1, 1, 11);
+        var other = Log(10);
+        Host.Step(2);
+        Assert.True(other.transform.position.x < 9.99f);
+
+        Box("CrateBelow", 20, 2.5f, 1, 1, 11);
+        var high = Log(20, 3.55f);
+        Host.Step(2);
+        float y = high.transform.position.y;
+        Host.Run(1);
+        Assert.Equal(0, high._controller.Gravity);
+        Assert.Equal(y, high.transform.position.y);
+    }
+
     [Fact]
     public void SpikeTurnsByRotateOnStart()
     {
