@@ -34,6 +34,7 @@ public class SnakeFishPipeTests : SceneTest
         s.Fire = Fire();
         s.CubeIce = Host.Prefab("CubeIce");
         s.SnakeDie = Host.Prefab("SnakeDie");
+        s.SnakeDie.tag = "SnakeDie";
         s.speedFireX = 1;
         s.speedFireY = 1;
         s.VelocityY = 2;
@@ -79,5 +80,98 @@ public class SnakeFishPipeTests : SceneTest
         Assert.Equal(2, Tagged("Fire").Length);
         Host.Run(0.8f);
         Assert.InRange(snake.transform.position.y, 0.3f, 0.6f);
+    }
+
+    [Fact]
+    public void Scale1SnakeStaysDownWhileThePlayerIsWithin1AndFiresRightAtAPlayerOnTheRight()
+    {
+        Box("Ground", 6, -0.5f, 9, 1);
+        var player = Player(1.7f, 0.5f);
+        var held = Snake(0.8f);
+        var other = Snake(-20);
+        other.Scale = 2; // not held; starts only once seen
+        Host.Run(0.6f);
+        Near(new Vector2(1, 1), Assert.Single(Tagged("Fire")).GetComponent<Rigidbody2D>().velocity);
+        Host.Run(0.4f);
+        Assert.Equal(0, held.transform.position.y, 3);
+        Assert.False(held.GetComponent<BoxCollider2D>().enabled);
+        Assert.Equal(0, other.transform.position.y, 3);
+
+        other.gameObject.SendMessage("OnBecameVisible");
+        player.transform.position = new Vector3(5, 0.5f, 0);
+        Host.Run(0.5f);
+        Assert.True(held.transform.position.y > 0.5f);
+        Assert.True(other.transform.position.y > 0.5f);
+    }
+
+    [Fact]
+    public void SideSnakeFiresOnlyOnce1Point5UpAndDownwardAtALowerPlayer()
+    {
+        Box("Ground", -6, -0.5f, 9, 1);
+        Player(-3, 0.5f);
+        var snake = Snake(0, true);
+        Host.Run(0.6f);
+        Assert.Empty(Tagged("Fire"));
+        Host.Run(0.3f);
+        Assert.Equal("SnakeLeftLow", Clip(snake));
+        Host.Run(0.5f);
+        var fire = Assert.Single(Tagged("Fire"));
+        Near(new Vector2(-1, -1), fire.GetComponent<Rigidbody2D>().velocity);
+        Assert.True(fire.transform.position.y > 1.5f);
+    }
+
+    // The player's shot (ProjectileB) of that name, still, at x, y.
+    static GameObject Shot(string name, float x, float y)
+    {
+        var go = Asleep("Shot", x, y);
+        Body(go, 0.5f, 0, "ProjectileMain");
+        var p = go.AddComponent<ProjectileB>();
+        p.NameProjectile = name;
+        p.Speed = 0;
+        go.SetActive(true);
+        return go;
+    }
+
+    [Fact]
+    public void IceShotFreezesTheSnake8SInACubeThenItGoesOn()
+    {
+        Player(-20, 0.5f);
+        var snake = Snake(0);
+        Host.Run(0.2f);
+        Shot("Ice", 0, 0.5f);
+        Host.Step(2);
+        float y = snake.transform.position.y;
+        var cube = snake.transform.GetChild(0);
+        Assert.Equal("CubeIce(Clone)", cube.name);
+        Assert.Equal(y + 0.5f, cube.position.y, 3);
+        Assert.Equal("SnakeFrozen", Clip(snake));
+        Assert.Equal(0, snake.gameObject.layer);
+        Host.Run(7.8f);
+        Assert.Equal(y, snake.transform.position.y, 3);
+        Host.Run(0.4f);
+        Assert.True(cube == null);
+        Assert.Equal(12, snake.gameObject.layer);
+        Assert.True(snake.transform.position.y > y + 0.2f);
+    }
+
+    [Fact]
+    public void FireKillKillAllAndARunningEnemyEachSpawnSnakeDieAndRemoveTheSnakeButAnIdleEnemyDoesNot()
+    {
+        Player(-40, 0.5f);
+        var snakes = new[] { Snake(0), Snake(10), Snake(20), Snake(30), Snake(40) };
+        Host.Step(2);
+        Shot("Fire", 0, 0);
+        Body(Asleep("Kill", 10, 0), 1, 0, "Kill").SetActive(true);
+        Body(Asleep("KillAll", 20, 0), 1, 0, "KillAll").SetActive(true);
+        for (int i = 3; i < 5; i++)
+        {
+            var enemy = Body(Asleep("E00", 10 * i, 0), 1).AddComponent<EnemyE00>();
+            enemy.gameObject.SetActive(true);
+            enemy.EnemyState.RunFast = i == 3;
+        }
+        Host.Run(0.2f);
+        Assert.Equal(4, Tagged("SnakeDie").Length);
+        Assert.True(snakes[0] == null && snakes[1] == null && snakes[2] == null && snakes[3] == null);
+        Assert.True(snakes[4] != null);
     }
 }
