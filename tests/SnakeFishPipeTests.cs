@@ -154,12 +154,9 @@ public class SnakeFishPipeTests : SceneTest
         Assert.True(snake.transform.position.y > y + 0.2f);
     }
 
-    [Fact]
-    public void FireKillKillAllAndARunningEnemyEachSpawnSnakeDieAndRemoveTheSnakeButAnIdleEnemyDoesNot()
+    // At x 0, 10, 20, 30, 40: a Fire shot, a Kill box, a KillAll box, a running E00, an idle E00.
+    static void Killers()
     {
-        Player(-40, 0.5f);
-        var snakes = new[] { Snake(0), Snake(10), Snake(20), Snake(30), Snake(40) };
-        Host.Step(2);
         Shot("Fire", 0, 0);
         Body(Asleep("Kill", 10, 0), 1, 0, "Kill").SetActive(true);
         Body(Asleep("KillAll", 20, 0), 1, 0, "KillAll").SetActive(true);
@@ -169,9 +166,51 @@ public class SnakeFishPipeTests : SceneTest
             enemy.gameObject.SetActive(true);
             enemy.EnemyState.RunFast = i == 3;
         }
+    }
+
+    [Fact]
+    public void FireKillKillAllAndARunningEnemyEachSpawnSnakeDieAndRemoveTheSnakeButAnIdleEnemyDoesNot()
+    {
+        Player(-40, 0.5f);
+        var snakes = new[] { Snake(0), Snake(10), Snake(20), Snake(30), Snake(40) };
+        Host.Step(2);
+        Killers();
         Host.Run(0.2f);
         Assert.Equal(4, Tagged("SnakeDie").Length);
         Assert.True(snakes[0] == null && snakes[1] == null && snakes[2] == null && snakes[3] == null);
         Assert.True(snakes[4] != null);
+    }
+
+    [Fact]
+    public void SnakeFireLeftTurnedByRotateMovesLengthAlongXAndBackFiresAndDiesTurnedBack()
+    {
+        Box("Ground", -6, -0.5f, 9, 1);
+        Player(-3, 0.5f);
+        var go = Asleep("SnakeFireLeft", 0, 0);
+        Body(go, 1).AddComponent<tk2dSprite>();
+        var s = go.AddComponent<SnakeFireLeft>();
+        s.Fire = Fire();
+        s.SnakeDie = Host.Prefab("SnakeDie");
+        s.SnakeDie.tag = "SnakeDie";
+        s.speedFireX = s.speedFireY = 1;
+        s.VelocityX = s.Length = 2;
+        s.Scale = 1;
+        s.distance = 5;
+        s.Rotate = 90;
+        go.SetActive(true);
+        Host.Run(0.6f);
+        Assert.Equal(90, s.Rotate);
+        Assert.Equal(90, go.transform.rotation.eulerAngles.z, 3);
+        Near(new Vector2(-1, 1), Assert.Single(Tagged("Fire")).GetComponent<Rigidbody2D>().velocity);
+        Host.Run(0.6f);
+        Assert.Equal(2, go.transform.position.x, 1);
+        Host.Run(1.8f);
+        Assert.Equal(2, go.transform.position.x, 1);
+        Host.Run(1.4f);
+        Assert.Equal(0, go.transform.position.x, 1);
+        Body(Asleep("KillAll", 0, 0), 1, 0, "KillAll").SetActive(true);
+        Host.Run(0.2f);
+        Assert.True(s == null);
+        Assert.Equal(270, Assert.Single(Tagged("SnakeDie")).transform.rotation.eulerAngles.z, 3);
     }
 }
