@@ -213,4 +213,178 @@ public class SnakeFishPipeTests : SceneTest
         Assert.True(s == null);
         Assert.Equal(270, Assert.Single(Tagged("SnakeDie")).transform.rotation.eulerAngles.z, 3);
     }
+
+    [Fact]
+    public void FireballStopsAndDiesUntaggedOnAWallRayAndAfter1SOnThePlayer()
+    {
+        Box("Wall", 3, 0, 1, 4);
+        Box("Ground", -3, -0.5f, 2, 1);
+        Player(-3, 0.5f);
+        var wall = Object.Instantiate(Fire(), new Vector3(0, 1.5f, 0), Quaternion.identity);
+        wall.GetComponent<Rigidbody2D>().velocity = new Vector2(5, 0);
+        var player = Object.Instantiate(Fire(), new Vector3(-1, 0.5f, 0), Quaternion.identity);
+        player.GetComponent<Rigidbody2D>().velocity = new Vector2(-5, 0);
+        Host.Run(0.6f);
+        foreach (var f in new[] { wall, player })
+        {
+            Assert.Equal("FireDie", Clip(f.transform));
+            Assert.Equal(Vector2.zero, f.GetComponent<Rigidbody2D>().velocity);
+        }
+        Assert.True(wall.transform.position.x < 2.45f);
+        Assert.Equal(0, wall.layer);
+        Assert.Equal("Untagged", wall.tag);
+        Assert.Equal("Fire", player.tag);
+        Host.Run(0.4f);
+        Assert.True(wall == null && player != null);
+        Host.Run(0.4f);
+        Assert.True(player == null);
+    }
+
+    static FishParent Fishes(float playerX)
+    {
+        Player(playerX, 0.5f);
+        var fish = Body(Host.Prefab("Fish"), 1).AddComponent<FishFly>();
+        fish.CubeIce = Host.Prefab("CubeIce");
+        fish.TimeDuration = 1.5f;
+        fish.distanceCubeIce = 0.5f;
+        var p = Asleep("FishParent", 0, 0).AddComponent<FishParent>();
+        p.Fish = fish.gameObject;
+        p.timeWait = 1;
+        p.DistanceJumpXMin = 2;
+        p.DistanceJumpXMax = 3;
+        p.JumpPowerMin = 3;
+        p.JumpPowerMax = 4;
+        p.gameObject.SetActive(true);
+        return p;
+    }
+
+    [Fact]
+    public void FishParentSendsAFishEvery60FramesJumpingTowardThePlayerGoneFallen4Point5AndNoneOffScreen()
+    {
+        var p = Fishes(5);
+        Host.Step();
+        var fish = Assert.Single(Tagged("Enemy")).GetComponent<FishFly>();
+        Assert.InRange(fish.DistanceJumpX, 2, 3);
+        Assert.InRange(fish.JumpPower, 3, 4);
+        Host.Step(30);
+        Assert.True(fish.transform.position.y > 0.5f);
+        Assert.Equal(-1, fish.transform.localScale.x);
+        Host.Step(29);
+        Assert.Single(Tagged("Enemy"));
+        Host.Step();
+        Assert.Equal(2, Tagged("Enemy").Length);
+        Host.Step(30);
+        Assert.True(fish == null);
+        p.gameObject.SendMessage("OnBecameInvisible");
+        Host.Run(2);
+        Assert.Empty(Tagged("Enemy"));
+    }
+
+    [Fact]
+    public void IceShotFreezesTheFish6SInACubeWithItsBoxOffThenItFalls()
+    {
+        Fishes(-5);
+        Host.Step(20);
+        var fish = Tagged("Enemy")[0].GetComponent<FishFly>();
+        Assert.InRange(fish.DistanceJumpX, -3, -2);
+        var at = fish.transform.position;
+        Shot("Ice", at.x, at.y);
+        Host.Step(2);
+        at = fish.transform.position;
+        Assert.Equal("Frozen", Clip(fish));
+        Assert.False(fish.GetComponent<BoxCollider2D>().enabled);
+        Assert.Equal(at.y + 0.5f, fish.transform.GetChild(0).position.y, 3);
+        Host.Run(5.9f);
+        Assert.Equal(at, fish.transform.position);
+        Host.Run(0.2f);
+        Assert.Equal("Idle", Clip(fish));
+        Assert.True(fish.GetComponent<BoxCollider2D>().enabled && fish.transform.childCount == 0);
+        Host.Run(1.5f);
+        Assert.True(fish == null);
+    }
+
+    [Fact]
+    public void FireKillKillAllAndARunningEnemyMakeTheFishFallButAnIdleEnemyDoesNot()
+    {
+        Player(-40, 0.5f);
+        var prefab = Body(Host.Prefab("Fish"), 1).AddComponent<FishFly>();
+        prefab.TimeDuration = 1.5f;
+        var fish = new FishFly[5];
+        for (int i = 0; i < 5; i++) fish[i] = Object.Instantiate(prefab, new Vector3(10 * i, 0, 0), Quaternion.identity);
+        Killers();
+        Host.Step(2);
+        for (int i = 0; i < 5; i++) Assert.Equal(i < 4, fish[i].Die);
+        Assert.Equal("Die", Clip(fish[0]));
+        Host.Run(1.2f);
+        Assert.True(fish[3] == null && fish[4] != null);
+    }
+
+    [Fact]
+    public void PipeOnScreenSpawnsItsEnemyEveryRepeatRateWithChildrenAndBehavioursOnOrItsItem()
+    {
+        Player(-10, 0.5f);
+        var e00 = Host.Prefab("E00");
+        e00.tag = "Enemy";
+        e00.AddComponent<EnemyE00>().enabled = false;
+        e00.AddComponent<EnableE00>();
+        var child = new GameObject("Child");
+        child.SetActive(false);
+        child.transform.SetParent(e00.transform);
+        var pipe = Asleep("Pipe", 0, 0).AddComponent<Pipe>();
+        pipe.Enemy = e00;
+        pipe.Item = Host.Prefab("Item");
+        pipe.Item.tag = "Item";
+        pipe.timeDelay = 1;
+        pipe.timeRepeatRate = 2;
+        pipe.distanceX = 1;
+        pipe.distanceY = 0.5f;
+        pipe.gameObject.SetActive(true);
+        pipe.gameObject.SendMessage("OnBecameVisible");
+        Host.Run(0.9f);
+        Assert.Empty(Tagged("Enemy"));
+        Host.Run(0.2f);
+        var enemy = Assert.Single(Tagged("Enemy"));
+        Assert.Equal(new Vector3(1, 0.5f, 0), enemy.transform.position);
+        Assert.True(enemy.transform.GetChild(0).gameObject.activeSelf && enemy.GetComponent<EnemyE00>().enabled);
+        Assert.False(enemy.GetComponent<EnableE00>().enabled);
+        Assert.True(enemy.GetComponent<EnableE00>().checkenable);
+        Host.Run(2);
+        Assert.Equal(2, Tagged("Enemy").Length);
+        pipe.gameObject.SendMessage("OnBecameInvisible");
+        Host.Run(2);
+        Assert.Equal(2, Tagged("Enemy").Length);
+        pipe.checkItem = true;
+        pipe.gameObject.SendMessage("OnBecameVisible");
+        Host.Run(2);
+        Assert.Single(Tagged("Item"));
+        Assert.Equal(2, Tagged("Enemy").Length);
+    }
+
+    [Fact]
+    public void PipeSnakeSpawnsEnemyLengthSnakesOneAFrameOnceThePlayerIsWithinStartInstantiate()
+    {
+        var player = Player(-10, 0.5f);
+        var snake = Snake(Host.Prefab("SnakeFire"));
+        snake.VelocityY = 0;
+        var up = Asleep("PipeSnake", 0, 0).AddComponent<PipeSnake>();
+        up.Enemy = new[] { snake.gameObject, snake.gameObject, snake.gameObject };
+        up.startInstantiate = 3;
+        up.distancePosition = 1;
+        up.check = true;
+        var side = Object.Instantiate(up, new Vector3(0.5f, 0, 0), Quaternion.identity);
+        side.Enemy = new[] { snake.gameObject, snake.gameObject };
+        side.check = false;
+        up.gameObject.SetActive(true);
+        side.gameObject.SetActive(true);
+        Host.Step(3);
+        Assert.Empty(Tagged("Enemy"));
+        player.transform.position = new Vector3(-2.4f, 0.5f, 0);
+        Host.Step();
+        Assert.Equal(2, Tagged("Enemy").Length);
+        Host.Step(5);
+        var snakes = Tagged("Enemy");
+        Assert.Equal(5, snakes.Length);
+        Assert.Equal(3, System.Array.FindAll(snakes, g => g.transform.position.Equals(new Vector3(0, 1, 0))).Length);
+        Assert.Equal(2, System.Array.FindAll(snakes, g => g.transform.position.Equals(new Vector3(1.5f, 0, 0))).Length);
+    }
 }
