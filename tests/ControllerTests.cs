@@ -19,4 +19,139 @@ public class ControllerTests : SceneTest
         Assert.True(controller.State.IsGrounded);
         Assert.Equal(0.5f, body.transform.position.y, 2);
     }
+
+    // A 1 x 1 body on the player's layer with a Controller set up as a level holds it, awake.
+    static Controller Body(float x, float y, int mask = 1, int ground = 0)
+    {
+        var body = Asleep("Body", x, y);
+        body.layer = PlayerLayer;
+        body.AddComponent<BoxCollider2D>();
+        var controller = body.AddComponent<Controller>();
+        controller.PlatformMask = mask;
+        controller._ground = ground;
+        body.SetActive(true);
+        return controller;
+    }
+
+    [Fact]
+    public void JustGotGroundedIsSetOnTheLandingStepOnly()
+    {
+        Box("Ground", 0, -0.5f, 10, 1);
+        var c = Body(0, 2);
+        int landings = 0, falling = 0;
+        for (int i = 0; i < 100; i++)
+        {
+            Host.Step();
+            if (c.State.JustGotGrounded) landings++;
+            if (c.State.IsFalling) falling++;
+        }
+        Assert.Equal(1, landings);
+        Assert.True(falling > 10);
+        Assert.Equal(0f, c.Speed.y);
+    }
+
+    [Fact]
+    public void SteepWallStopsTheBodyButAOneWayPlatformDoesNot()
+    {
+        Box("Ground", 0, -0.5f, 20, 1);
+        Box("Step", 3, 0.2f, 1, 0.4f);
+        Box("OneWay", -3, 0.2f, 1, 0.4f, 20);
+        var c = Body(0, 0.5f, 1 | 1 << 20);
+        Host.Step();
+        c.SetHorizontalForce(5);
+        Host.Run(1);
+        Assert.Equal(1.9f, c.transform.position.x, 2);
+        Assert.True(c.State.IsCollidingRight);
+        Assert.Equal(0f, c.Speed.x, 3);
+
+        c.SetHorizontalForce(-5);
+        Host.Run(1.5f);
+        Assert.Equal(-5.6f, c.transform.position.x, 2);
+        Assert.False(c.State.IsCollidingLeft);
+    }
+
+    [Fact]
+    public void CeilingStopsARise()
+    {
+        Box("Ceiling", 0, 3.5f, 4, 1);
+        var c = Body(0, 0.5f);
+        c.SetVerticalForce(10);
+        bool hit = false;
+        float top = 0;
+        for (int i = 0; i < 30; i++)
+        {
+            Host.Step();
+            hit |= c.State.IsCollidingAbove;
+            top = System.Math.Max(top, c.transform.position.y);
+        }
+        Assert.True(hit);
+        Assert.InRange(top, 2.5f, 2.6f);
+    }
+
+    [Fact]
+    public void ForcesSetOrAddToTheSpeedAndAnUpwardOneLeavesTheGround()
+    {
+        Box("Ground", 0, -0.5f, 20, 1);
+        var c = Body(0, 0.5f);
+        Host.Step();
+        c.SetHorizontalForce(2);
+        c.AddHorizontalForce(1);
+        c.AddForce(new Vector2(1, 0));
+        Host.Step();
+        Assert.Equal(4f, c.Speed.x, 3);
+        Assert.True(c.State.IsGrounded);
+
+        c.SetForce(new Vector2(0, 3));
+        c.AddVerticalForce(2);
+        Host.Step();
+        Assert.False(c.State.IsGrounded);
+        Assert.Equal(0.594f, c.transform.position.y, 3);
+    }
+
+    [Fact]
+    public void BodyOnAMovingPlatformRidesAlong()
+    {
+        var platform = Box("Platform", 0, -0.5f, 20, 1);
+        platform.AddComponent<MovingPlatforms>().SpeedMovingPlatforms = new Vector2(2, 0);
+        var c = Body(0, 0.5f);
+        Host.Run(1);
+        Assert.True(c.State.OnAMovingPlatform);
+        Assert.Equal(2f, c.transform.position.x, 2);
+        Assert.Equal(0.5f, c.transform.position.y, 2);
+    }
+
+    [Fact]
+    public void CollisionsOffKeepsTheGroundOffAllDropsThroughAllAndOnRestoresTheMask()
+    {
+        Box("Platform", 0, 2.5f, 4, 1);
+        Box("Ground", 0, -0.5f, 4, 1, 8);
+        var c = Body(0, 3.5f, 1 | 1 << 8, 1 << 8);
+        c.CollisionsOff();
+        Host.Run(1);
+        Assert.Equal(0.5f, c.transform.position.y, 2);
+        Assert.True(c.State.IsGrounded);
+        c.CollisionsOn();
+        Assert.Equal(1 | 1 << 8, (int)c.PlatformMask);
+
+        c.StartCoroutine(c.DisableCollisions(0.5f));
+        Host.Run(0.4f);
+        Assert.Equal(1 << 8, (int)c.PlatformMask);
+        Host.Run(0.2f);
+        Assert.Equal(1 | 1 << 8, (int)c.PlatformMask);
+
+        c.CollisionsOffAll();
+        Host.Run(1);
+        Assert.True(c.transform.position.y < -3);
+    }
+
+    [Fact]
+    public void SlowFallScalesTheFall()
+    {
+        var normal = Body(0, 10);
+        var slow = Body(5, 10);
+        slow.SlowFall(0.5f);
+        Host.Run(0.5f);
+        Assert.Equal(8.1f, normal.transform.position.y, 1);
+        Assert.InRange(slow.transform.position.y, 9.8f, 9.9f);
+    }
 }
