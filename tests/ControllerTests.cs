@@ -154,4 +154,52 @@ public class ControllerTests : SceneTest
         Assert.Equal(8.1f, normal.transform.position.y, 1);
         Assert.InRange(slow.transform.position.y, 9.8f, 9.9f);
     }
+
+    // An enemy body as a level holds one: a ControllerEnemy walked by its AISimpleWalk, on the Enemy layer.
+    static ControllerEnemy Enemy(float x, float y, out AISimpleWalk walker)
+    {
+        var enemy = Asleep("Enemy", x, y);
+        enemy.layer = 12;
+        enemy.AddComponent<BoxCollider2D>();
+        var c = enemy.AddComponent<ControllerEnemy>();
+        c.PlatformMask = 1;
+        walker = enemy.AddComponent<AISimpleWalk>();
+        enemy.SetActive(true);
+        return c;
+    }
+
+    [Fact]
+    public void EnemyWalksBothWaysIntoTheWallsItsWalkerFaces()
+    {
+        Box("Ground", 0, -0.5f, 20, 1);
+        Box("WallLeft", -4, 1, 1, 2);
+        Box("WallRight", 4, 1, 1, 2);
+        var c = Enemy(0, 0.5f, out var walker);
+        walker.SetSpeedRun(2);
+        Host.Run(3);
+        Assert.Equal(-2.9f, c.transform.position.x, 2);
+        Assert.True(c.State.IsCollidingLeft);
+        walker.Flip();
+        Host.Run(4);
+        Assert.Equal(2.9f, c.transform.position.x, 2);
+        Assert.True(c.State.IsCollidingRight);
+        Assert.True(c.State.IsGrounded);
+    }
+
+    [Fact]
+    public void EnemyRidesAMovingPlatformAndCollisionsOffDropsItThroughEverything()
+    {
+        var platform = Box("Platform", 0, -0.5f, 20, 1);
+        platform.AddComponent<MovingPlatforms>().SpeedMovingPlatforms = new Vector2(-2, 0);
+        var c = Enemy(0, 1, out _);
+        Host.Run(1);
+        Assert.True(c.State.OnAMovingPlatform);
+        Assert.Equal(-1.5f, c.transform.position.x, 1);
+        Assert.Equal(0.5f, c.transform.position.y, 2);
+        c.CollisionsOff();
+        Host.Run(1);
+        Assert.True(c.transform.position.y < -5);
+        c.CollisionsOn();
+        Assert.Equal(1, (int)c.PlatformMask);
+    }
 }
