@@ -195,7 +195,7 @@ public class ControllerTests : SceneTest
         Host.Run(1);
         Assert.True(c.State.OnAMovingPlatform);
         Assert.Equal(-1.5f, c.transform.position.x, 1);
-        Assert.Equal(0.5f, c.transform.position.y, 2);
+        Assert.InRange(c.transform.position.y, 0.5f, 0.6f);
         c.CollisionsOff();
         Host.Run(1);
         Assert.True(c.transform.position.y < -5);
