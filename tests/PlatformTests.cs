@@ -52,4 +52,63 @@ public class PlatformTests : SceneTest
         Host.Run(1.1f);
         Assert.True(go == null);
     }
+
+    // A platform box at y 1.35 (bottom 1.1) on layer 19 or (one-way) 20, looking for bodies on the player's layer, awake.
+    static GameObject Platform(bool oneWay)
+    {
+        var go = Asleep("Platform", 0, 1.35f);
+        go.layer = oneWay ? 20 : 19;
+        go.AddComponent<BoxCollider2D>().size = new Vector2(2, 0.5f);
+        if (oneWay) go.AddComponent<ControllerOneWay>().PlatformMask = 1 << PlayerLayer;
+        else go.AddComponent<ControllerMovingPlatforms>().PlatformMask = 1 << PlayerLayer;
+        go.SetActive(true);
+        return go;
+    }
+
+    [Fact]
+    public void MovingPlatformIsOnLayer0WhileABodyIsUnderIt()
+    {
+        Box("Ground", 0, -0.5f, 20, 1);
+        var platform = Platform(false);
+        var player = Player(0, 0.5f);
+        Host.Step();
+        Assert.Equal(0, platform.layer);
+        player.SetHorizontalMove(1);
+        player.RunStart();
+        Host.Run(0.5f);
+        Assert.Equal(19, platform.layer);
+    }
+
+    [Fact]
+    public void MovingPlatformStopsOffScreenAndGoesOnWhenSeen()
+    {
+        Box("Ground", 0, -0.5f, 20, 1);
+        var platform = Platform(false);
+        platform.SendMessage("OnBecameInvisible");
+        Player(0, 0.5f);
+        Host.Step(2);
+        Assert.Equal(19, platform.layer);
+        platform.SendMessage("OnBecameVisible");
+        Host.Step();
+        Assert.Equal(0, platform.layer);
+    }
+
+    [Fact]
+    public void OneWayPlatformIsOnLayer0WhileTheGroundedPlayerIsUnderIt()
+    {
+        Box("Ground", 0, -0.5f, 20, 1);
+        var platform = Platform(true);
+        var player = Player(0, 0.5f);
+        Host.Step(2);
+        Assert.Equal(0, platform.layer);
+        player.JumpStart();
+        Host.Run(0.2f);
+        Assert.Equal(20, platform.layer);
+        Host.Run(1);
+        Assert.Equal(0, platform.layer);
+        player.SetHorizontalMove(1);
+        player.RunStart();
+        Host.Run(0.5f);
+        Assert.Equal(20, platform.layer);
+    }
 }
