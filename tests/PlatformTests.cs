@@ -111,4 +111,82 @@ public class PlatformTests : SceneTest
         Host.Run(0.5f);
         Assert.Equal(20, platform.layer);
     }
+
+    // A ladder trigger from y 0 to 4 at x 0 and a climbing player with no gravity beside it, held by the ladder.
+    MainCharacter Climber(GameObject ladderPlatform, out GameObject ladder)
+    {
+        Box("Ground", 0, -0.5f, 20, 1);
+        ladder = Asleep("Ladder", 0, 2);
+        var box = ladder.AddComponent<BoxCollider2D>();
+        box.size = new Vector2(1, 4);
+        box.isTrigger = true;
+        ladder.AddComponent<Ladder>().ladderPlatform = ladderPlatform;
+        ladder.SetActive(true);
+        var player = Player(0.3f, 0.5f);
+        player._controller.Gravity = 0;
+        Host.Step();
+        player.BehaviorState.LadderClimbing = true;
+        player.BehaviorState.CanMoveFreely = false;
+        player._controller.CollisionsOff();
+        return player;
+    }
+
+    [Fact]
+    public void ClimbingCharacterIsHeldOnTheLadderAndStopsAboveItsPlatform()
+    {
+        var player = Climber(new GameObject("Top") { transform = { position = new Vector3(0, 3, 0) } }, out _);
+        Assert.True(player.BehaviorState.LadderColliding);
+        var c = player._controller;
+        c.SetVerticalForce(2);
+        Host.Step();
+        Assert.Equal(0f, player.transform.position.x);
+        while (player.BehaviorState.LadderClimbing && player.transform.position.y < 5) Host.Step();
+        Assert.InRange(c.BottomPosition.y, 3f, 3.05f);
+        Assert.True(player.BehaviorState.CanMoveFreely);
+        Assert.Equal(1, (int)c.PlatformMask);
+    }
+
+    [Fact]
+    public void OnATreeOrPoleTheClimberIsHeldToItsFacingSideAndOnANetWhereItIs()
+    {
+        var player = Climber(null, out _);
+        player.TreeColliding = true;
+        Host.Step();
+        Assert.Equal(0.4f, player.transform.position.x, 3);
+        player.TreeColliding = false;
+        player.PoleColliding = true;
+        player.transform.localScale = new Vector3(-1, 1, 1);
+        Host.Step();
+        Assert.Equal(-0.4f, player.transform.position.x, 3);
+        player.PoleColliding = false;
+        player.LadderNetColliding = true;
+        player.transform.position = new Vector3(0.3f, 0.5f, 0);
+        Host.Step();
+        Assert.Equal(0.3f, player.transform.position.x, 3);
+    }
+
+    [Fact]
+    public void ClimbingEndsAboveTheBoxTopWithoutAPlatformAndOnLeaving()
+    {
+        var player = Climber(null, out var ladder);
+        var box = player.GetComponent<BoxCollider2D>();
+        player.transform.position = new Vector3(0, 3.9f, 0);
+        ladder.SendMessage("OnTriggerStay2D", box);
+        Assert.True(player.BehaviorState.LadderClimbing);
+        // Unity still reports a box within its contact offset above the top as touching.
+        player.transform.position = new Vector3(0, 4.505f, 0);
+        ladder.SendMessage("OnTriggerStay2D", box);
+        Assert.False(player.BehaviorState.LadderClimbing);
+        Assert.Equal(1, (int)player._controller.PlatformMask);
+
+        player.BehaviorState.LadderClimbing = true;
+        player.BehaviorState.CanMoveFreely = false;
+        player.transform.position = new Vector3(0, 1, 0);
+        Host.Step();
+        player.transform.position = new Vector3(2, 1, 0);
+        Host.Step();
+        Assert.False(player.BehaviorState.LadderColliding);
+        Assert.False(player.BehaviorState.LadderClimbing);
+        Assert.True(player.BehaviorState.CanMoveFreely);
+    }
 }

@@ -66,5 +66,6 @@ namespace UnityEngine
             Host.objects.Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
 
         public void SendMessage(string methodName) => Host.Send(this, methodName, null);
+        public void SendMessage(string methodName, object value) => Host.Send(this, methodName, value);
     }
 }
