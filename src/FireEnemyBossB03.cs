@@ -113,7 +113,6 @@ public class FireEnemyBossB03 : MonoBehaviour
 	{
 		if (collider2D.tag == "Player")
 		{
-			Die = true;
 			Fire = false;
 			checkEnemy = true;
 		}

@@ -108,7 +108,6 @@ public class FireEnemyE14 : MonoBehaviour
 	{
 		if (collider2D.tag == "Player")
 		{
-			Die = true;
 			Fire = false;
 			checkEnemy = true;
 		}
