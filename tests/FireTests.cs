@@ -108,4 +108,105 @@ public class FireTests : SceneTest
         Host.Run(0.2f);
         Assert.True(bomb.transform.position.x < -0.5f && bomb.transform.position.y > 2);
     }
+    // The FireEnemyE10 prefab: a trigger box on a ControllerEnemy over Default.
+    static GameObject BallPrefab()
+    {
+        var ball = Host.Prefab("Ball");
+        ball.layer = 12;
+        ball.tag = "Ball";
+        ball.AddComponent<BoxCollider2D>().isTrigger = true;
+        ball.AddComponent<Rigidbody2D>().isKinematic = true;
+        ball.AddComponent<tk2dSpriteAnimator>();
+        var controller = ball.AddComponent<ControllerEnemy>();
+        controller.PlatformMask = 1;
+        ball.AddComponent<FireEnemyE10>()._controller = controller;
+        return ball;
+    }
+
+    static FireE10 Spawner(float x, params GameObject[] items)
+    {
+        var go = Host.Prefab("FireE07");
+        var e = go.AddComponent<FireE10>();
+        e.item = items;
+        e.speed1 = new Vector2(3, 2);
+        e.speed2 = new Vector2(1, 4);
+        e.speed3 = new Vector2(-1, 4);
+        e.speed4 = new Vector2(-3, 2);
+        return Object.Instantiate(e, new Vector3(x, 1.5f, 0), Quaternion.identity);
+    }
+
+    static Vector2[] Speeds(string tag) => System.Array.ConvertAll(GameObject.FindGameObjectsWithTag(tag),
+        g => g.GetComponent<FireBoom>() is FireBoom b ? b.Speed : g.GetComponent<FireEnemyE10>().Speed);
+
+    [Fact]
+    public void FireE10AsEnemyE07BFiresItThrowsOneFireBoomItsWayAndIsRemovedAfterTimeDestroy()
+    {
+        Box("Ground", 0, -0.5f, 40, 1);
+        Player(6, 0.5f);
+        var boom = Host.Prefab("Boom");
+        Bomb(boom, 0).tag = "Boom";
+        var e = Spawner(0, boom);
+        e.SetDirection(1);
+        e.SetTimeDestroy(0.5f);
+
+        Host.Step(2);
+        Assert.Equal(new[] { new Vector2(3, 2) }, Speeds("Boom"));
+        Assert.True(GameObject.FindGameObjectWithTag("Boom").GetComponent<FireBoom>()._controller.Speed.x == 3);
+        Host.Run(0.4f);
+        Assert.True(e != null);
+        Host.Run(0.1f);
+        Assert.True(e == null);
+    }
+
+    [Fact]
+    public void FireE10MirrorsOneItemUnlessDirectedRightAndGivesThreeOrFourItemsTheirSpeeds()
+    {
+        Box("Ground", 0, -0.5f, 40, 1);
+        Player(6, 0.5f);
+        var boom = Host.Prefab("Boom");
+        Bomb(boom, 0).tag = "Boom";
+        var ball = BallPrefab();
+        Spawner(-6, boom).SetDirection(-1);
+        Spawner(-3, boom);
+        Spawner(0, boom, boom, boom);
+        Spawner(3, ball, ball, ball, ball);
+
+        Host.Step(2);
+        Assert.Equal(new[] { new Vector2(-3, 2), new Vector2(-3, 2), new Vector2(3, 2), new Vector2(1, 4), new Vector2(-1, 4) }, Speeds("Boom"));
+        Assert.Equal(new[] { new Vector2(3, 2), new Vector2(1, 4), new Vector2(-1, 4), new Vector2(-3, 2) }, Speeds("Ball"));
+    }
+
+    [Fact]
+    public void FireEnemyE10ArcsFromItsSpeedAndBurstsOnThePlayer()
+    {
+        Box("Ground", 0, -0.5f, 40, 1);
+        Player(-2.5f, 0.5f);
+        var ball = Object.Instantiate(BallPrefab(), new Vector3(0, 1.5f, 0), Quaternion.identity);
+        ball.GetComponent<FireEnemyE10>().Speed = new Vector2(-3, 0.5f);
+        var controller = ball.GetComponent<ControllerEnemy>();
+
+        Host.Step();
+        Assert.Equal("FireBar", Clip(controller));
+        Assert.Equal(-3, controller.Speed.x);
+        Assert.Equal(Mathf.Sqrt(0.5f * 15), controller.Speed.y, 3);
+        Host.Run(0.2f);
+        Assert.True(ball.transform.position.y > 1.7f);
+        Host.Run(0.4f);
+        Assert.Equal("FireDie", Clip(controller));
+        Host.Run(0.2f);
+        Assert.True(ball == null);
+    }
+
+    [Fact]
+    public void FireEnemyE10AwayFromThePlayerLivesTwoSeconds()
+    {
+        Box("Ground", 0, -0.5f, 40, 1);
+        Player(-20, 0.5f);
+        var ball = Object.Instantiate(BallPrefab(), new Vector3(0, 1.5f, 0), Quaternion.identity);
+
+        Host.Run(2);
+        Assert.Equal("FireBar", Clip(ball.transform));
+        Host.Step();
+        Assert.True(ball == null);
+    }
 }
