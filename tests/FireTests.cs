@@ -209,4 +209,119 @@ public class FireTests : SceneTest
         Host.Step();
         Assert.True(ball == null);
     }
+    // A flying fireball: trigger box on the Enemy layer (its rays look at Default only), kinematic body.
+    static GameObject Fireball(float x, float y)
+    {
+        var go = Asleep("Fire", x, y);
+        go.layer = 12;
+        go.AddComponent<BoxCollider2D>().isTrigger = true;
+        go.AddComponent<Rigidbody2D>().isKinematic = true;
+        go.AddComponent<tk2dSpriteAnimator>();
+        return go;
+    }
+
+    static GameObject B03(float x, float y, Vector2 velocity)
+    {
+        var go = Fireball(x, y);
+        var f = go.AddComponent<FireEnemyBossB03>();
+        f.velocity = velocity;
+        f.LayerMask = 1;
+        go.SetActive(true);
+        return go;
+    }
+
+    static GameObject E14(float x, float y, Vector2 velocity)
+    {
+        var go = Fireball(x, y);
+        var f = go.AddComponent<FireEnemyE14>();
+        f.velocity = velocity;
+        f.LayerMask = 1;
+        go.SetActive(true);
+        return go;
+    }
+
+    static Vector2 Velocity(GameObject go) => go.GetComponent<Rigidbody2D>().velocity;
+
+    [Fact]
+    public void FireballsFlyUntilAWallOrCeilingThenBounceBackAtHalfSpeedAndBurst()
+    {
+        Box("Ground", 0, -0.5f, 40, 1);
+        Box("Wall", 3.5f, 2, 1, 4);
+        Box("Ceiling", -4, 4.5f, 4, 1);
+        Player(-10, 0.5f);
+        var b03 = B03(0, 1.5f, new Vector2(4, 1));
+        var e14 = E14(-4, 1.5f, new Vector2(1, 4));
+
+        Host.Run(0.5f);
+        Assert.Equal("Fire", Clip(b03.transform));
+        Assert.Equal(new Vector2(4, 1), Velocity(b03));
+        Assert.Equal(new Vector2(1, 4), Velocity(e14));
+        Assert.Equal(12, e14.layer);
+        Host.Run(0.2f);
+        Assert.Equal("Die", Clip(b03.transform));
+        Assert.Equal(10, b03.layer);
+        Assert.Equal(new Vector2(-2, 0.5f), Velocity(b03));
+        Assert.Equal("Die", Clip(e14.transform));
+        Assert.Equal(new Vector2(-0.5f, 2), Velocity(e14));
+        Host.Run(0.3f);
+        Assert.True(b03 == null && e14 == null);
+    }
+
+    [Fact]
+    public void FireballsBounceDownOffTheFloorAndBackOffThePlayer()
+    {
+        Box("Ground", 0, -0.5f, 40, 1);
+        Player(-3, 0.5f);
+        var floorHit = B03(0, 1.5f, new Vector2(1, -4));
+        var b03 = B03(-1, 0.6f, new Vector2(-4, 0));
+        var e14 = E14(-5, 0.6f, new Vector2(4, 0));
+
+        Host.Run(0.3f);
+        Assert.Equal(new Vector2(0.5f, 2), Velocity(floorHit));
+        Assert.Equal(new Vector2(2, 0), Velocity(b03));
+        Assert.Equal(new Vector2(-2, 0), Velocity(e14));
+        Assert.Equal("Die", Clip(e14.transform));
+    }
+
+    static GameObject E16(float direction)
+    {
+        var go = Asleep("FireE16", 0, 5);
+        go.AddComponent<BoxCollider2D>().isTrigger = true;
+        go.AddComponent<Rigidbody2D>();
+        var f = go.AddComponent<FireEnemyE16>();
+        f.Hight = 1;
+        f.SpeedX = 3;
+        f.SpeedY = -1;
+        go.SetActive(true);
+        f.SetDirection(direction);
+        return go;
+    }
+
+    [Fact]
+    public void FireEnemyE16FallsHightThenFliesAgainstItsDirectionUntilABrick()
+    {
+        var brick = Box("Brick", -2, 4, 1, 2);
+        brick.tag = "Brick";
+        var fire = E16(1);
+
+        Host.Run(0.4f);
+        Assert.Equal(0, Velocity(fire).x);
+        Assert.True(Velocity(fire).y < 0 && fire.transform.position.y > 4);
+        Host.Run(0.1f);
+        Assert.True(fire.transform.position.y < 4);
+        Assert.Equal(new Vector2(-3, -1), Velocity(fire));
+        Host.Run(0.4f);
+        Assert.True(fire == null);
+    }
+
+    [Fact]
+    public void FireEnemyE16GivenANegativeDirectionFliesRightAndIsGoneAfterThreeSeconds()
+    {
+        var fire = E16(-1);
+
+        Host.Run(3);
+        Assert.Equal(new Vector2(3, -1), Velocity(fire));
+        Host.Step();
+        Assert.True(fire == null);
+    }
 }
