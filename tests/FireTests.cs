@@ -324,4 +324,207 @@ public class FireTests : SceneTest
         Host.Step();
         Assert.True(fire == null);
     }
+    static GameObject Shot(string name)
+    {
+        var shot = Host.Prefab("Shot");
+        shot.tag = "ProjectileMain";
+        shot.AddComponent<BoxCollider2D>().isTrigger = true;
+        shot.AddComponent<Rigidbody2D>().isKinematic = true;
+        shot.AddComponent<ProjectileB>().NameProjectile = name;
+        return shot;
+    }
+
+    // A pillar on the Spike layer at the origin, come on screen; its cubes are CubeIceSnake prefabs tagged "Cube".
+    static FirePillarUp Pillar(bool narrow)
+    {
+        var cube = Host.Prefab("Cube");
+        cube.tag = "Cube";
+        cube.AddComponent<tk2dSpriteAnimator>();
+        var c = cube.AddComponent<CubeIceSnake>();
+        c.timeCubeCrack = 4;
+        c.timeCubeDie = 1;
+        var go = Asleep("FirePillar", 0, 0);
+        go.layer = 13;
+        go.AddComponent<BoxCollider2D>().isTrigger = true;
+        go.AddComponent<tk2dSpriteAnimator>();
+        go.AddComponent<tk2dSprite>();
+        var pillar = go.AddComponent<FirePillarUp>();
+        pillar.CubeIceSmall = cube;
+        pillar.checkFirePillar = narrow;
+        go.SetActive(true);
+        go.SendMessage("OnBecameVisible");
+        return pillar;
+    }
+
+    static void AssertPillar(FirePillarUp pillar, string clip, float width, float height, float centreY, bool boxOn)
+    {
+        var box = pillar.GetComponent<BoxCollider2D>();
+        Assert.Equal(clip, Clip(pillar));
+        Assert.Equal(new Vector2(width, height), box.size);
+        Assert.Equal(new Vector2(-width / 2, centreY), box.offset);
+        Assert.Equal(boxOn, box.enabled);
+    }
+
+    static Vector3[] Cubes() => System.Array.ConvertAll(GameObject.FindGameObjectsWithTag("Cube"), g => g.transform.position);
+
+    [Fact]
+    public void FirePillarCyclesAndThePlayersIceShotInTheUpPhaseFreezesItInFourCubesForSixSeconds()
+    {
+        Box("Ground", 0, -0.5f, 40, 1);
+        var player = Player(-3, 0.5f);
+        player.Projectile = Shot("Ice");
+        var pillar = Pillar(false);
+
+        Host.Step();
+        AssertPillar(pillar, "FirePillarStart", 0.8f, 1.33f, 0.66f, true);
+        Host.Run(2.1f);
+        AssertPillar(pillar, "FirePillarUp", 0.8f, 3.2f, 1.6f, true);
+        player.Shotting();
+        Host.Run(0.3f);
+        Assert.Equal(new[] { new Vector3(-0.4f, 0.4f, 0), new Vector3(-0.4f, 1.2f, 0), new Vector3(-0.4f, 2, 0), new Vector3(-0.4f, 2.8f, 0) }, Cubes());
+        Assert.Equal(0, pillar.gameObject.layer);
+        Assert.False(pillar.animator.enabled);
+        Host.Run(5.8f);
+        Assert.Equal(0, pillar.gameObject.layer);
+        Host.Run(0.2f);
+        Assert.Equal(13, pillar.gameObject.layer);
+        Assert.True(pillar.animator.enabled);
+        AssertPillar(pillar, "FirePillarUp", 0.8f, 3.2f, 1.6f, true);
+        Host.Run(2.1f);
+        AssertPillar(pillar, "FirePillarEnd", 0.8f, 3.2f, 1.6f, false);
+    }
+
+    [Fact]
+    public void NarrowPillarIgnoresFireAndIceFreezesItInOneCubeInTheStartPhaseAndTwoInTheUpPhase()
+    {
+        var pillar = Pillar(true);
+        Host.Step();
+        AssertPillar(pillar, "FirePillarStart", 0.4f, 0.66f, 0.33f, true);
+
+        Object.Instantiate(Shot("Fire"), new Vector3(-0.2f, 0.3f, 0), Quaternion.identity);
+        Host.Step(2);
+        Assert.Empty(Cubes());
+        Object.Instantiate(Shot("Ice"), new Vector3(-0.2f, 0.3f, 0), Quaternion.identity);
+        Host.Step(2);
+        Assert.Equal(new[] { new Vector3(-0.2f, 0.4f, 0) }, Cubes());
+        Host.Run(6.1f);
+        AssertPillar(pillar, "FirePillarUp", 0.4f, 1.6f, 0.8f, true);
+        Object.Instantiate(Shot("Ice"), new Vector3(-0.2f, 0.3f, 0), Quaternion.identity);
+        Host.Step(2);
+        Assert.Equal(new[] { new Vector3(-0.2f, 0.4f, 0), new Vector3(-0.2f, 1.2f, 0) }, Cubes());
+    }
+
+    [Fact]
+    public void HiddenPillarStopsInItsPhaseAndStartsOverWhenSeenAgain()
+    {
+        var pillar = Pillar(false);
+        Host.Run(5);
+        pillar.gameObject.SendMessage("OnBecameInvisible");
+        Host.Run(4);
+        Assert.Equal("FirePillarEnd", Clip(pillar));
+        Assert.False(pillar.enabled || pillar.animator.enabled || pillar.GetComponent<tk2dSprite>().enabled);
+
+        pillar.gameObject.SendMessage("OnBecameVisible");
+        Host.Step();
+        Assert.True(pillar.enabled && pillar.animator.enabled && pillar.GetComponent<tk2dSprite>().enabled);
+        AssertPillar(pillar, "FirePillarStart", 0.8f, 1.33f, 0.66f, true);
+    }
+
+    [Fact]
+    public void IceCubeCracksSmallOrBigThenDiesAndIsGone()
+    {
+        var small = Asleep("Cube", 0, 0);
+        var big = Asleep("BigCube", 2, 0);
+        foreach (var go in new[] { small, big })
+        {
+            go.AddComponent<tk2dSpriteAnimator>();
+            var cube = go.AddComponent<CubeIceSnake>();
+            cube.status = go == big ? 1 : 0;
+            cube.timeCubeCrack = 1;
+            cube.timeCubeDie = 0.5f;
+            go.SetActive(true);
+        }
+
+        Host.Run(1.02f);
+        Assert.Null(Clip(small.transform));
+        Host.Step();
+        Assert.Equal("Cube Crack", Clip(small.transform));
+        Assert.Equal("Big Cube Crack", Clip(big.transform));
+        Host.Run(0.5f);
+        Assert.Equal("SmallCubeDie", Clip(big.transform));
+        Host.Run(0.7f);
+        Assert.True(small != null && big != null);
+        Host.Run(0.1f);
+        Assert.True(small == null && big == null);
+    }
+
+    [Fact]
+    public void FireBarBuildsAnElementAFrameAlongXThenTurnsWithThem()
+    {
+        var element = Host.Prefab("Fire");
+        element.AddComponent<BoxCollider2D>().isTrigger = true;
+        var go = Asleep("FireBar", 2, 1);
+        var bar = go.AddComponent<FireBar>();
+        bar.fireBar = new[] { element, element, element };
+        bar.sizeX = 0.5f;
+        bar.speedRotate = 2;
+        bar.Rotate = 90;
+        go.SetActive(true);
+
+        Host.Step(2);
+        Assert.Equal(2, go.transform.childCount);
+        Assert.Equal(new Vector3(2.5f, 1, 0), go.transform.GetChild(1).position);
+        Assert.Equal(0, go.transform.localRotation.eulerAngles.z, 3);
+        Host.Step();
+        Assert.Equal(92, go.transform.localRotation.eulerAngles.z, 3);
+        Host.Step(9);
+        Assert.Equal(110, go.transform.localRotation.eulerAngles.z, 3);
+        var end = go.transform.GetChild(2).position;
+        Assert.Equal(2 + (float)System.Math.Cos(110 * System.Math.PI / 180), end.x, 3);
+        Assert.Equal(1 + (float)System.Math.Sin(110 * System.Math.PI / 180), end.y, 3);
+    }
+
+    [Fact]
+    public void HandSwamRaisesItsHandSpawnsSwamOnceAndAHandThatFallsAndHoldsThreeSecondsAfterThePlayerComesNear()
+    {
+        Box("Ground", 0, -0.5f, 40, 1);
+        var player = Player(-6, 0.5f);
+        var hand = Host.Prefab("Hand");
+        hand.tag = "Hand";
+        hand.layer = 12;
+        hand.AddComponent<BoxCollider2D>().size = new Vector2(1, 1.6f);
+        hand.AddComponent<Rigidbody2D>();
+        hand.AddComponent<Hand>().LayerMask = 1;
+        var go = Asleep("HandSwam", 0, 0.5f);
+        go.AddComponent<tk2dSpriteAnimator>();
+        var swam = go.AddComponent<HandSwam>();
+        swam.Swam = Host.Prefab("Swam");
+        swam.Swam.tag = "Swam";
+        swam.Hand = hand;
+        swam.ranger = 4;
+        go.SetActive(true);
+
+        Host.Run(1.02f);
+        Assert.Equal("Hand1", Clip(swam));
+        Host.Step();
+        Assert.Equal("Hand2", Clip(swam));
+        Assert.Single(GameObject.FindGameObjectsWithTag("Swam"));
+        Host.Run(1);
+        player.transform.position = new Vector3(-3, 0.5f, 0);
+        Host.Run(3);
+        Assert.Null(GameObject.FindGameObjectWithTag("Hand"));
+        Host.Step();
+        var big = GameObject.FindGameObjectWithTag("Hand");
+        Assert.Equal(new Vector3(1.07f, 5.6f, 0), big.transform.position);
+        Host.Run(1.5f);
+        Assert.Equal(0.8f, big.transform.position.y, 3);
+        Assert.Equal(Vector2.zero, big.GetComponent<Rigidbody2D>().velocity);
+        Host.Run(0.6f);
+        Assert.True(big == null);
+        Assert.Single(GameObject.FindGameObjectsWithTag("Swam"));
+        Host.Run(2.84f);
+        Assert.True(swam != null);
+        Host.Step();
+        Assert.True(swam == null);
+    }
 }
