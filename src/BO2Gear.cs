@@ -38,6 +38,9 @@ public class BO2Gear : MonoBehaviour
             start = true;
             checkStart = false;
         }
+        // The round closes once its bombs came down and the platforms are level again (the side
+        // re-read): the next approach starts.
+        if (checkbomdown.i > 0 && bo2PlatformLeft.x > 1) start = true;
         if (start)
         {
             // side comes from BO2Attack; the run back uses the opposite sign, so the gear always

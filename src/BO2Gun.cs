@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Gun cycle: rise 0.6 above the start height, open, fire after 1 s, close 3 s later, sink back.
-/// The bomb type swaps every cycle.
+/// The bomb type swaps every cycle; the gun back down levels its platform again.
 /// </summary>
 public class BO2Gun : MonoBehaviour
 {
@@ -91,6 +91,7 @@ public class BO2Gun : MonoBehaviour
         if (transform.position.y - positionY <= 0)
         {
             startGunMoveDown = false;
+            bo2Platform.check = false;
         }
     }
 
@@ -107,7 +108,7 @@ public class BO2Gun : MonoBehaviour
     {
         posStartBom = new Vector3(transform.position.x, transform.position.y + 2f, 0);
         // Sets the prefab's flag, not the new copy, so every bomb spawned later starts with check
-        // false and falls downward.
+        // false and flies up until checkBomDown turns it down.
         Bigbom.GetComponent<BomBoss>().check = false;
         Smallbom.GetComponent<BomBoss>().check = false;
         if (checkTypeBom)
