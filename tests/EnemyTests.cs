@@ -1,0 +1,110 @@
+using UnityEngine;
+using Xunit;
+
+public class EnemyTests : SceneTest
+{
+    static GameManager Game => PersistentSingleton<GameManager>.Instance;
+    static int Count(string tag) => GameObject.FindGameObjectsWithTag(tag).Length;
+
+    static GameObject Popup()
+    {
+        var p = Host.Prefab("textPoint");
+        p.tag = "Popup";
+        p.AddComponent<MoveText>();
+        return p;
+    }
+
+    // FireE10 with one FireBoom item (its hold, Damage and ground parts), as EnemyE07B throws it.
+    static GameObject FireE10Prefab()
+    {
+        var item = Host.Prefab("FireBoom");
+        item.layer = 11;
+        item.AddComponent<BoxCollider2D>();
+        item.AddComponent<Rigidbody2D>().isKinematic = true;
+        item.AddComponent<tk2dSpriteAnimator>();
+        var boom = item.AddComponent<FireBoom>();
+        boom._controller = item.AddComponent<ControllerEnemy>();
+        boom._controller.PlatformMask = 1;
+        boom.hold = boom.Damage = boom.ground = Host.Prefab("part");
+        var fire = Host.Prefab("FireE10");
+        fire.tag = "FireE10";
+        var e10 = fire.AddComponent<FireE10>();
+        e10.item = new[] { item };
+        e10.speed1 = new Vector2(-2, 2);
+        return fire;
+    }
+
+    // A tagged box touching what is at x, y; "Fire" and "Ice" are the player's shots (ProjectileB).
+    static GameObject Hit(string what, float x, float y)
+    {
+        bool shot = what == "Fire" || what == "Ice";
+        var s = Asleep(what, x, y);
+        s.tag = shot ? "ProjectileMain" : what;
+        s.AddComponent<BoxCollider2D>();
+        if (shot) { var p = s.AddComponent<ProjectileB>(); p.NameProjectile = what; p.Speed = 0; }
+        s.SetActive(true);
+        return s;
+    }
+
+    // An enemy body as a level holds it: trigger box, kinematic body, ControllerEnemy on Default, walker, stomp check.
+    static GameObject Body(string name, float x, float y, float w, float h, float offset)
+    {
+        var go = Asleep(name, x, y);
+        var box = go.AddComponent<BoxCollider2D>();
+        box.size = new Vector2(w, h);
+        box.offset = new Vector2(0, offset);
+        box.isTrigger = true;
+        go.AddComponent<Rigidbody2D>().isKinematic = true;
+        go.AddComponent<ControllerEnemy>().PlatformMask = 1;
+        go.AddComponent<AISimpleWalk>();
+        return go;
+    }
+
+    static EnemyE07B E07B(float x)
+    {
+        var go = Body("E07B", x, 0.05f, 0.8f, 0.8f, 0.35f);
+        var e = go.AddComponent<EnemyE07B>();
+        e._controller = go.GetComponent<ControllerEnemy>();
+        e.aiSimpleWalk = go.GetComponent<AISimpleWalk>();
+        e.stompable = go.AddComponent<Stompable2>();
+        e.ground = new GameObject("ground");
+        e.ground.transform.SetParent(go.transform);
+        e.FireE07 = FireE10Prefab();
+        e.CubeIce = Host.Prefab("CubeIce");
+        e.textPoint = Popup();
+        e.Hiteffect = Host.Prefab("Hiteffect");
+        e.FireBurn = Host.Prefab("FireBurn");
+        e.HightDie = 2;
+        e.EndValueDie = new Vector3(3, -12, 0);
+        e.ThrowForce = new Vector2(3, 8);
+        e.LayerMask = 1;
+        e.RayLength = 0.5f;
+        go.SetActive(true);
+        return e;
+    }
+
+    [Fact]
+    public void E07BFacesThePlayerIdlesSevenSecondsThenThrowsOneFireE10AndIdlesAgain()
+    {
+        Box("Ground", 0, -0.5f, 40, 1);
+        Player(4, 0.5f);
+        var e = E07B(0);
+        Host.Run(6.9f);
+        Assert.Equal(-1, e.transform.localScale.x);
+        Assert.True(e.EnemyState.Idle);
+        Assert.Equal((10, 0.8f), (e.gameObject.layer, e.GetComponent<BoxCollider2D>().size.y));
+        Host.Run(0.2f);
+        Assert.True(e.EnemyState.ThrowReady);
+        Host.Run(0.6f);
+        Assert.True(e.EnemyState.Throw);
+        var fire = GameObject.FindGameObjectWithTag("FireE10");
+        Assert.Equal(1, Count("FireE10"));
+        Assert.Equal(e.transform.position.y + 1.55f, fire.transform.position.y, 3);
+        Assert.Equal(2, Object.FindObjectOfType<FireBoom>().Speed.x);
+        Host.Run(0.7f);
+        Assert.True(e.EnemyState.ThrowCancel);
+        Host.Run(0.6f);
+        Assert.True(e.EnemyState.Idle);
+        Assert.Equal(1, Count("FireE10"));
+    }
+}
