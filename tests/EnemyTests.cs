@@ -34,11 +34,12 @@ public class EnemyTests : SceneTest
         return fire;
     }
 
-    // A tagged box touching what is at x, y; "Fire" and "Ice" are the player's shots (ProjectileB).
+    // A tagged box (layer 11, outside the bodies' masks) touching what is at x, y; "Fire" and "Ice" are the player's shots (ProjectileB).
     static GameObject Hit(string what, float x, float y)
     {
         bool shot = what == "Fire" || what == "Ice";
         var s = Asleep(what, x, y);
+        s.layer = 11;
         s.tag = shot ? "ProjectileMain" : what;
         s.AddComponent<BoxCollider2D>();
         if (shot) { var p = s.AddComponent<ProjectileB>(); p.NameProjectile = what; p.Speed = 0; }
@@ -76,7 +77,7 @@ public class EnemyTests : SceneTest
         e.FireBurn = Host.Prefab("FireBurn");
         e.HightDie = 2;
         e.EndValueDie = new Vector3(3, -12, 0);
-        e.ThrowForce = new Vector2(3, 8);
+        e.ThrowForce = new Vector2(0.3f, 5);
         e.LayerMask = 1;
         e.RayLength = 0.5f;
         go.SetActive(true);
@@ -106,5 +107,43 @@ public class EnemyTests : SceneTest
         Host.Run(0.6f);
         Assert.True(e.EnemyState.Idle);
         Assert.Equal(1, Count("FireE10"));
+    }
+
+    [Fact]
+    public void E07BIceFreezesItSixSecondsInACubeThenCarriedAndThrownItFliesThePlayersWayAndDiesOnLanding()
+    {
+        Box("Ground", 0, -0.5f, 40, 1);
+        var player = Player(-3, 0.5f);
+        var e = E07B(0);
+        Hit("Ice", 0, 0.5f);
+        Host.Step();
+        Assert.False(e.EnemyState.Frozen);
+        Host.Run(7.1f);
+        Hit("Ice", 0, 0.5f);
+        Host.Step();
+        Assert.True(e.EnemyState.Frozen);
+        var cube = e.transform.GetChild(1);
+        Assert.Equal(("CubeIce(Clone)", e.transform.position.y + 0.75f), (cube.name, cube.position.y));
+        Assert.True(e.ground.activeSelf);
+        Host.Run(5.8f);
+        Assert.True(e.EnemyState.Frozen);
+        Host.Run(0.2f);
+        Assert.True(e.EnemyState.Idle && !e.EnemyState.Frozen);
+        Assert.True(cube == null);
+
+        Host.Run(7.1f);
+        Hit("Ice", 0, 0.5f);
+        Host.Run(0.1f);
+        e.transform.position = new Vector3(-3, 1.6f, 0);
+        e.transform.SetParent(player.transform);
+        Host.Run(1);
+        Assert.False(e.ground.activeSelf);
+        e.SetHold(true);
+        Host.Run(0.5f);
+        Assert.True(e.transform.parent == null && e.transform.position.y > 2 && e.transform.position.x > -2.5f);
+        Assert.True(e.EnemyState.Frozen && !e.EnemyState.Die1);
+        Host.Run(0.5f);
+        Assert.True(e.EnemyState.Die1 && !e.EnemyState.Frozen);
+        Assert.Equal(50, Game.Points);
     }
 }
