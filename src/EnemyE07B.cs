@@ -612,7 +612,7 @@ public class EnemyE07B : MonoBehaviour
             {
                 if (collider2D.tag == "Enemy" &&
               (gameObj.GetComponent<EnemyE16IdleBullet>().EnemyState.Spin ||
-              (gameObj.GetComponent<EnemyE16IdleBullet>().EnemyState.Frozen && gameObj.GetComponent<EnemyE16>().FrozenHold)))
+              (gameObj.GetComponent<EnemyE16IdleBullet>().EnemyState.Frozen && gameObj.GetComponent<EnemyE16IdleBullet>().FrozenHold)))
                 {
                     EnemyState.Die1 = true;
                     HitDie();

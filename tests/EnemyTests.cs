@@ -34,16 +34,21 @@ public class EnemyTests : SceneTest
         return fire;
     }
 
-    // A tagged box (layer 11, outside the bodies' masks) touching what is at x, y; "Fire" and "Ice" are the player's shots (ProjectileB).
+    // A tagged box (layer 11, outside the bodies' masks) touching what is at x, y: the player's shots
+    // "Fire" and "Ice" (ProjectileB), a running Enemy1 or a frozen, held EnemyE16IdleBullet, or a tag.
     static GameObject Hit(string what, float x, float y)
     {
         bool shot = what == "Fire" || what == "Ice";
         var s = Asleep(what, x, y);
         s.layer = 11;
-        s.tag = shot ? "ProjectileMain" : what;
+        s.tag = shot ? "ProjectileMain" : what.StartsWith("Enemy") ? "Enemy" : what;
         s.AddComponent<BoxCollider2D>();
         if (shot) { var p = s.AddComponent<ProjectileB>(); p.NameProjectile = what; p.Speed = 0; }
+        if (what == "Enemy1") s.AddComponent<Enemy1>();
+        if (what == "EnemyE16IdleBullet") s.AddComponent<EnemyE16IdleBullet>().FrozenHold = true;
         s.SetActive(true);
+        if (what == "Enemy1") s.GetComponent<Enemy1>().EnemyState.RunFast = true;
+        if (what == "EnemyE16IdleBullet") s.GetComponent<EnemyE16IdleBullet>().EnemyState.Frozen = true;
         return s;
     }
 
@@ -76,7 +81,7 @@ public class EnemyTests : SceneTest
         e.Hiteffect = Host.Prefab("Hiteffect");
         e.FireBurn = Host.Prefab("FireBurn");
         e.HightDie = 2;
-        e.EndValueDie = new Vector3(3, -12, 0);
+        e.EndValueDie = new Vector3(2, -4, 0);
         e.ThrowForce = new Vector2(0.3f, 5);
         e.LayerMask = 1;
         e.RayLength = 0.5f;
@@ -145,5 +150,29 @@ public class EnemyTests : SceneTest
         Host.Run(0.5f);
         Assert.True(e.EnemyState.Die1 && !e.EnemyState.Frozen);
         Assert.Equal(50, Game.Points);
+    }
+
+    [Theory]
+    [InlineData("Fire")]
+    [InlineData("Kill")]
+    [InlineData("BrickUp")]
+    [InlineData("Boom")]
+    [InlineData("Enemy1")]
+    [InlineData("EnemyE16IdleBullet")]
+    public void E07BKilledByAShotATagOrAKillingEnemyGivesPointsOncePopsTheScoreAndIsGoneAfterTwoSeconds(string what)
+    {
+        Box("Ground", 0, -0.5f, 40, 1);
+        Player(4, 0.5f);
+        var e = E07B(0);
+        Host.Run(what == "Fire" ? 7.1f : 0.1f);
+        Hit(what, 0, 0.5f);
+        Host.Step();
+        Assert.True(e.EnemyState.Die1);
+        Assert.Equal((1, "50", "Untagged"), (Count("Popup"), GameObject.FindGameObjectWithTag("Popup").GetComponent<MoveText>().Text, e.tag));
+        Host.Run(1.9f);
+        Assert.Equal(50, Game.Points);
+        Assert.True(e != null);
+        Host.Run(0.1f);
+        Assert.True(e == null);
     }
 }
