@@ -52,10 +52,11 @@ public class EnemyTests : SceneTest
         return s;
     }
 
-    // An enemy body as a level holds it: trigger box, kinematic body, ControllerEnemy on Default, walker, stomp check.
+    // An enemy body as a level holds it: layer Enemy (12), trigger box, kinematic body, ControllerEnemy on Default, walker, stomp check.
     static GameObject Body(string name, float x, float y, float w, float h, float offset)
     {
         var go = Asleep(name, x, y);
+        go.layer = 12;
         var box = go.AddComponent<BoxCollider2D>();
         box.size = new Vector2(w, h);
         box.offset = new Vector2(0, offset);
@@ -174,5 +175,50 @@ public class EnemyTests : SceneTest
         Assert.True(e != null);
         Host.Run(0.1f);
         Assert.True(e == null);
+    }
+
+    [Fact]
+    public void E07BStompedOrHitByThungIsSquashedForTwicePointDemEnemyWhichDoublesAndIsGoneAfterOneSecond()
+    {
+        Box("Ground", 0, -0.5f, 40, 1);
+        var player = Player(3, 0.5f);
+        var stomped = E07B(0);
+        var thung = E07B(6);
+        Host.Run(7.1f);
+        Hit("Thung", 6, 0.5f);
+        Host.Step();
+        Assert.True(thung.EnemyState.Die2);
+        Assert.Equal((200, 200), (Game.Points, Game.PointDemEnemy));
+        player.transform.position = new Vector3(0, 3, 0);
+        Host.Run(0.6f);
+        Assert.True(stomped.EnemyState.Die2);
+        Assert.True(player.transform.position.y > 1.5f);
+        Assert.Equal((600, 400, 2), (Game.Points, Game.PointDemEnemy, Game.demEnemy));
+        Assert.Equal(0.3f, stomped.transform.localScale.y);
+        Assert.True(thung != null);
+        Host.Run(0.5f);
+        Assert.True(thung == null);
+        Host.Run(0.6f);
+        Assert.True(stomped == null);
+    }
+
+    [Fact]
+    public void E07BOnLavaBurnsForHalfASecondAndOnDisableOrBelowMinusTenIsRemoved()
+    {
+        Box("Ground", 0, -0.5f, 20, 1);
+        Player(0, 0.5f);
+        var lava = E07B(-6);
+        var disable = E07B(6);
+        var falling = E07B(30);
+        Host.Step();
+        Hit("Lava", -6, 0.5f);
+        Hit("Disable", 6, 0.5f);
+        Host.Step();
+        Assert.True(lava.EnemyState.DieBurn && disable == null);
+        Assert.Equal("FireBurn(Clone)", lava.transform.GetChild(1).name);
+        Host.Run(0.5f);
+        Assert.True(lava == null && falling != null);
+        Host.Run(1);
+        Assert.True(falling == null);
     }
 }
