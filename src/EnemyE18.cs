@@ -268,7 +268,7 @@ public class EnemyE18 : MonoBehaviour {
 			float x = SpeedDie.x * direction;
 			this.SpeedDie = new Vector2( x ,SpeedDie.y);
             aiSimpleWalk.SetSpeedJump(SpeedDie);
-			StartCoroutine("WaitForDie");
+			StartCoroutine("WaitForDie2");
 		}
 	}
 

@@ -52,11 +52,13 @@ public class EnemyTests : SceneTest
         return s;
     }
 
-    // An enemy body as a level holds it: layer Enemy (12), trigger box, kinematic body, ControllerEnemy on Default, walker, stomp check.
-    static GameObject Body(string name, float x, float y, float w, float h, float offset)
+    // An enemy as a level holds it: its script T, then a trigger box on layer Enemy (12), a kinematic
+    // body, a ControllerEnemy on Default and a walker (T first: its Start runs before the body's first step).
+    static T Body<T>(string name, float x, float y, float w, float h, float offset) where T : MonoBehaviour
     {
         var go = Asleep(name, x, y);
         go.layer = 12;
+        var e = go.AddComponent<T>();
         var box = go.AddComponent<BoxCollider2D>();
         box.size = new Vector2(w, h);
         box.offset = new Vector2(0, offset);
@@ -64,13 +66,14 @@ public class EnemyTests : SceneTest
         go.AddComponent<Rigidbody2D>().isKinematic = true;
         go.AddComponent<ControllerEnemy>().PlatformMask = 1;
         go.AddComponent<AISimpleWalk>();
-        return go;
+        go.AddComponent<tk2dSpriteAnimator>();
+        return e;
     }
 
     static EnemyE07B E07B(float x)
     {
-        var go = Body("E07B", x, 0.05f, 0.8f, 0.8f, 0.35f);
-        var e = go.AddComponent<EnemyE07B>();
+        var e = Body<EnemyE07B>("E07B", x, 0.05f, 0.8f, 0.8f, 0.35f);
+        var go = e.gameObject;
         e._controller = go.GetComponent<ControllerEnemy>();
         e.aiSimpleWalk = go.GetComponent<AISimpleWalk>();
         e.stompable = go.AddComponent<Stompable2>();
@@ -220,5 +223,94 @@ public class EnemyTests : SceneTest
         Assert.True(lava == null && falling != null);
         Host.Run(1);
         Assert.True(falling == null);
+    }
+
+    static EnemyE18 E18(float x, float y)
+    {
+        var e = Body<EnemyE18>("E18", x, y, 0.6f, 0.6f, 0);
+        var go = e.gameObject;
+        e._controller = go.GetComponent<ControllerEnemy>();
+        e.aiSimpleWalk = go.GetComponent<AISimpleWalk>();
+        e.stompable = go.AddComponent<Stompable2>();
+        e.ground = new GameObject("ground");
+        e.ground.transform.SetParent(go.transform);
+        e.CubeIce = Host.Prefab("CubeIce");
+        e.textPoint = Popup();
+        e.LayerMask = 1;
+        e.SpeedDie = new Vector2(1, 3);
+        go.SetActive(true);
+        return e;
+    }
+
+    static string Clip(Component c) => c.GetComponentInChildren<tk2dSpriteAnimator>().CurrentClipName;
+
+    [Fact]
+    public void E18IdlesFourTenthsThenChargesTurned270AndIsRemovedWhenItsRayMeetsAWall()
+    {
+        Box("Ground", 0, -0.5f, 40, 1);
+        Box("Wall", 6, 2, 1, 4);
+        Player(-5, 0.5f);
+        var e = E18(0, 2);
+        Host.Run(0.38f);
+        Assert.Equal(("Idle", 0f), (Clip(e), e.transform.position.x));
+        Host.Run(1.04f);
+        Assert.Equal(("Attack", 270f), (Clip(e), e.transform.rotation.eulerAngles.z));
+        Assert.Equal(2, e.transform.position.x, 1);
+        Host.Run(1.6f);
+        Assert.True(e == null);
+    }
+
+    [Fact]
+    public void E18FrozenByIceSurvivesAWallRaySixSecondsInACubeThenIsRemoved()
+    {
+        Box("Ground", 0, -0.5f, 40, 1);
+        Box("Wall", 0.9f, 2, 1, 4);
+        Player(-5, 0.5f);
+        var e = E18(0, 2);
+        Hit("Ice", 0, 2);
+        Host.Run(5.9f);
+        Assert.Equal(("Frozen", "CubeIce(Clone)"), (Clip(e), e.transform.GetChild(1).name));
+        Host.Run(0.2f);
+        Assert.True(e == null);
+    }
+
+    [Theory]
+    [InlineData("Fire")]
+    [InlineData("Kill")]
+    public void E18ShotOrKilledGivesPointsOnceAndIsRemovedAfterOneSecond(string what)
+    {
+        Box("Ground", 0, -0.5f, 40, 1);
+        Player(-5, 0.5f);
+        var e = E18(0, 2);
+        Hit(what, 0, 2);
+        Host.Step();
+        Assert.Equal(("Die", 50, 1), (Clip(e), Game.Points, Count("Popup")));
+        Host.Run(0.5f);
+        Assert.Equal(50, Game.Points);
+        Assert.True(e != null);
+        Host.Run(0.5f);
+        Assert.True(e == null);
+    }
+
+    [Fact]
+    public void E18StompedGivesChainPointsOrThrownIsRemovedOnLanding()
+    {
+        Box("Ground", 0, -0.5f, 40, 1);
+        var player = Player(-5, 0.5f);
+        var stomped = E18(0, 2);
+        var thrown = E18(-5, 2);
+        stomped.Speed = 0;
+        Hit("Ice", -5, 2);
+        Host.Step();
+        thrown.transform.SetParent(player.transform);
+        player.transform.position = new Vector3(0, 2.85f, 0);
+        Host.Run(0.1f);
+        Assert.True(stomped.EnemyState.Die2);
+        Assert.Equal((200, 200), (Game.Points, Game.PointDemEnemy));
+        thrown.SetHold(true);
+        Host.Run(0.5f);
+        Assert.True(thrown == null && stomped != null);
+        Host.Run(0.5f);
+        Assert.True(stomped == null);
     }
 }
