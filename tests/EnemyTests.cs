@@ -313,4 +313,68 @@ public class EnemyTests : SceneTest
         Host.Run(0.5f);
         Assert.True(stomped == null);
     }
+
+    static FireBodyB01 FireBody(float x)
+    {
+        var e = Body<FireBodyB01>("FireBody", x, 0.55f, 1, 1, 0);
+        e._controller = e.GetComponent<ControllerEnemy>();
+        e._controller.PlatformMask = 0; // it walks on air (gravity 0) and falls through when dead
+        e.aiSimpleWalk = e.GetComponent<AISimpleWalk>();
+        e.stompable = e.gameObject.AddComponent<StompableBig>();
+        e.IceCube = Host.Prefab("CubeIce");
+        e.textPoint = Popup();
+        e.speed = 2;
+        e.gameObject.SetActive(true);
+        return e;
+    }
+
+    [Fact]
+    public void FireBodyWalksAtItsSpeedAndIsRemovedMoreThanFifteenFromThePlayer()
+    {
+        Box("Ground", 0, -0.5f, 40, 1);
+        var player = Player(5, 0.5f);
+        var e = FireBody(0);
+        Host.Run(1);
+        Assert.Equal(-2, e.transform.position.x, 1);
+        Assert.Equal(0.55f, e.transform.position.y, 2);
+        player.transform.position = new Vector3(13.5f, 0.5f, 0);
+        Host.Step();
+        Assert.True(e == null);
+    }
+
+    [Fact]
+    public void FireBodyFrozenByIceStopsSixSecondsInACubeThenFallsForPointsOnce()
+    {
+        Box("Ground", 0, -0.5f, 40, 1);
+        Player(5, 0.5f);
+        var e = FireBody(0);
+        Hit("Ice", 0, 0.5f);
+        Host.Step();
+        float x = e.transform.position.x;
+        Host.Run(5.9f);
+        Assert.Equal((x, 0, "CubeIce(Clone)"), (e.transform.position.x, Game.Points, e.transform.GetChild(0).name));
+        Host.Run(0.2f);
+        Assert.Equal((50, 1), (Game.Points, Count("Popup")));
+        Assert.True(e.transform.position.y < 0.5f);
+    }
+
+    [Theory]
+    [InlineData("Fire")]
+    [InlineData("Kill")]
+    [InlineData("stomp")]
+    public void FireBodyShotKilledOrStompedFallsForPointsOnceAndIsRemovedEightBelowThePlayer(string what)
+    {
+        Box("Ground", 0, -0.5f, 40, 1);
+        var player = Player(5, 0.5f);
+        var e = FireBody(0);
+        if (what == "stomp") player.transform.position = new Vector3(0, 1.6f, 0);
+        else Hit(what, 0, 0.5f);
+        Host.Run(0.1f);
+        Assert.Equal((50, 1, "Untagged"), (Game.Points, Count("Popup"), e.tag));
+        Host.Run(0.3f);
+        Assert.Equal(50, Game.Points);
+        Assert.True(e.transform.position.y < 0.5f);
+        Host.Run(1);
+        Assert.True(e == null);
+    }
 }
