@@ -377,4 +377,38 @@ public class EnemyTests : SceneTest
         Host.Run(1);
         Assert.True(e == null);
     }
+
+    [Fact]
+    public void LavaBoyJumpsUpsideDownAtTheTopBackOnItsFrameTimerAndDiesFallingOnAShot()
+    {
+        var go = Asleep("LavaBoy", 0, 0);
+        var e = go.AddComponent<EnemyE17LavaBoy>();
+        e.domovey = 3;
+        e.duringtime = 1;
+        e.timeHold = 1;
+        go.AddComponent<BoxCollider2D>().isTrigger = true;
+        go.AddComponent<Rigidbody2D>().isKinematic = true;
+        go.AddComponent<tk2dSpriteAnimator>();
+        go.SetActive(true);
+        Host.Step(5);
+        Assert.Equal(0, go.transform.position.y);
+        Host.Run(1.1f);
+        Assert.Equal(3, go.transform.position.y, 1);
+        Assert.Equal(-1, go.transform.localScale.y);
+        Host.Run(1);
+        Assert.Equal((0f, 1f), (go.transform.position.y, go.transform.localScale.y));
+        Host.Step(25);
+        Assert.Equal(0, go.transform.position.y);
+        Host.Run(0.5f);
+        float y = go.transform.position.y;
+        Assert.True(y > 1.5f);
+        Hit("Fire", 0, y);
+        Host.Run(0.5f);
+        Assert.Equal("Die", Clip(e));
+        Assert.True(go.transform.position.y < y - 1);
+        Host.Run(1.4f);
+        Assert.True(go != null);
+        Host.Run(0.2f);
+        Assert.True(go == null);
+    }
 }
