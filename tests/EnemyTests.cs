@@ -411,4 +411,35 @@ public class EnemyTests : SceneTest
         Host.Run(0.2f);
         Assert.True(go == null);
     }
+
+    // The enemy E with its picker P on one object, the animator on a child, as the pickers read it.
+    static (E, P) Picked<E, P>() where E : MonoBehaviour where P : MonoBehaviour
+    {
+        var go = Asleep(typeof(E).Name, 0, 0);
+        var e = go.AddComponent<E>();
+        var p = go.AddComponent<P>();
+        p.GetType().GetField("Enemy").SetValue(p, e);
+        new GameObject("sprite").AddComponent<tk2dSpriteAnimator>().transform.SetParent(go.transform);
+        go.SetActive(true);
+        return (e, p);
+    }
+
+    [Fact]
+    public void AnimationPickersPlayTheClipOfTheFirstStateSetInTheirPriorityOrder()
+    {
+        var (b01, pb01) = Picked<EnemyBossB01, ControllerAnimationB01>();
+        b01.EnemyState.CoverUp = b01.EnemyState.Attack = b01.EnemyState.Idle = true;
+        var (b03, pb03) = Picked<EnemyBossB03, ControllerAnimationB03>();
+        b03.EnemyState.HitOpen = b03.EnemyState.AttackIdle3 = true;
+        var (e00, pe00) = Picked<EnemyE00, ControllerAnimationE00>();
+        e00.EnemyState.Frozen = e00.EnemyState.RunFast = true;
+        var (e01, pe01) = Picked<EnemyE01, ControllerAnimationE01>();
+        e01.EnemyState.Spin = e01.EnemyState.Sleep = e01.EnemyState.Idle = true;
+        Host.Step();
+        Assert.Equal(("Attack", "Attack Idle", "Run Fast", "Sleep"), (Clip(pb01), Clip(pb03), Clip(pe00), Clip(pe01)));
+        b01.EnemyState.Die = true;
+        e01.EnemyState.Sleep = e01.EnemyState.Spin = false;
+        Host.Step();
+        Assert.Equal(("Die", "Idle"), (Clip(pb01), Clip(pe01)));
+    }
 }
