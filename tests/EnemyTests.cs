@@ -97,7 +97,7 @@ public class EnemyTests : SceneTest
     public void E07BFacesThePlayerIdlesSevenSecondsThenThrowsOneFireE10AndIdlesAgain()
     {
         Box("Ground", 0, -0.5f, 40, 1);
-        Player(4, 0.5f);
+        var player = Player(4, 0.5f);
         var e = E07B(0);
         Host.Run(6.9f);
         Assert.Equal(-1, e.transform.localScale.x);
@@ -116,6 +116,9 @@ public class EnemyTests : SceneTest
         Host.Run(0.6f);
         Assert.True(e.EnemyState.Idle);
         Assert.Equal(1, Count("FireE10"));
+        player.transform.position = new Vector3(-4, 0.5f, 0);
+        Host.Step();
+        Assert.Equal(1, e.transform.localScale.x);
     }
 
     [Fact]
@@ -173,7 +176,10 @@ public class EnemyTests : SceneTest
         Host.Step();
         Assert.True(e.EnemyState.Die1);
         Assert.Equal((1, "50", "Untagged"), (Count("Popup"), GameObject.FindGameObjectWithTag("Popup").GetComponent<MoveText>().Text, e.tag));
-        Host.Run(1.9f);
+        float y = e.transform.position.y;
+        Host.Run(0.5f);
+        Assert.True(e.transform.position.y > y + 0.3f);
+        Host.Run(1.4f);
         Assert.Equal(50, Game.Points);
         Assert.True(e != null);
         Host.Run(0.1f);
@@ -187,6 +193,7 @@ public class EnemyTests : SceneTest
         var player = Player(3, 0.5f);
         var stomped = E07B(0);
         var thung = E07B(6);
+        stomped.EnemyStomp = new AudioClip();
         Host.Run(7.1f);
         Hit("Thung", 6, 0.5f);
         Host.Step();
@@ -195,6 +202,7 @@ public class EnemyTests : SceneTest
         player.transform.position = new Vector3(0, 3, 0);
         Host.Run(0.6f);
         Assert.True(stomped.EnemyState.Die2);
+        Assert.Equal(stomped.EnemyStomp, Assert.Single(Host.SoundsPlayed));
         Assert.True(player.transform.position.y > 1.5f);
         Assert.Equal((600, 400, 2), (Game.Points, Game.PointDemEnemy, Game.demEnemy));
         Assert.Equal(0.3f, stomped.transform.localScale.y);
