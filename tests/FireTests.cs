@@ -56,8 +56,9 @@ public class FireTests : SceneTest
         go.SetActive(true);
 
         Host.Step();
+        // Launched on Start, then one physics step of gravity (-15 x 0.02).
         Assert.Equal(2, bomb._controller.Speed.x);
-        Assert.Equal(Mathf.Sqrt(2 * 15), bomb._controller.Speed.y, 3);
+        Assert.Equal(Mathf.Sqrt(2 * 15) - 0.3f, bomb._controller.Speed.y, 3);
         Host.Run(5);
         Assert.Equal("Boom1", Clip(bomb));
         Assert.True(bomb._controller.State.IsGrounded);
@@ -188,7 +189,7 @@ public class FireTests : SceneTest
         Host.Step();
         Assert.Equal("FireBar", Clip(controller));
         Assert.Equal(-3, controller.Speed.x);
-        Assert.Equal(Mathf.Sqrt(0.5f * 15), controller.Speed.y, 3);
+        Assert.Equal(Mathf.Sqrt(0.5f * 15) - 0.3f, controller.Speed.y, 3);
         Host.Run(0.2f);
         Assert.True(ball.transform.position.y > 1.7f);
         Host.Run(0.4f);

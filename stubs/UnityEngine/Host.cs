@@ -67,17 +67,15 @@ namespace UnityEngine
 
         static void Pass(string method)
         {
+            // Every new behaviour's Start runs before the pass, as all of a frame's Starts do in Unity.
             foreach (var b in behaviours.ToArray())
-            {
-                if (!Live(b)) continue;
-                if (!b.started)
+                if (Live(b) && !b.started)
                 {
                     b.started = true;
                     Call(b, "Start");
-                    if (!Live(b)) continue;
                 }
-                Call(b, method);
-            }
+            foreach (var b in behaviours.ToArray())
+                if (Live(b)) Call(b, method);
         }
 
         static bool Live(MonoBehaviour b) => b != null && b.enabled && b.gameObject.activeInHierarchy;
