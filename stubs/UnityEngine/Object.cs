@@ -21,7 +21,6 @@ namespace UnityEngine
 
         public static void Destroy(Object obj, float t = 0) => Host.Destroy(obj, t);
         public static void DestroyObject(Object obj, float t = 0) => Host.Destroy(obj, t);
-        public static void DontDestroyOnLoad(Object target) { }
 
         public static T FindObjectOfType<T>() where T : Object
         {
