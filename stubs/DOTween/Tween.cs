@@ -119,7 +119,7 @@ namespace DG.Tweening
         public static Sequence DOJump(this Transform target, Vector3 endValue, float jumpPower, int numJumps, float duration, bool snapping = false) =>
             new Sequence(target, endValue, jumpPower, numJumps, duration);
 
-        public static Tweener DOMoveY(this Transform target, float endValue, float duration, bool snapping = false) =>
+        public static Tweener DOMoveY(this Transform target, float endValue, float duration) =>
             new Tweener(target, endValue, duration);
     }
 

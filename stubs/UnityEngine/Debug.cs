@@ -9,6 +9,6 @@ namespace UnityEngine
         public static void LogError(object message) => Console.Error.WriteLine(message);
         internal static void LogException(Exception exception) => Console.Error.WriteLine(exception);
         public static void DrawLine(Vector3 start, Vector3 end, Color color = default) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color = default) { }
+        public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
     }
 }

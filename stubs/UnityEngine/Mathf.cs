@@ -15,6 +15,5 @@ namespace UnityEngine
     {
         internal static System.Random rng = new System.Random(0);
         public static float Range(float min, float max) => min + (float)rng.NextDouble() * (max - min);
-        public static int Range(int min, int max) => max > min ? rng.Next(min, max) : min;
     }
 }
