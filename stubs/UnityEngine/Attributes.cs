@@ -1,4 +1,4 @@
-// Stand-in for Unity's Space enum and inspector attributes (UnityEngine): Header, Space.
+// Stand-in for Unity's Space enum and inspector attributes (UnityEngine): Header, Space, SerializeField.
 using System;
 
 namespace UnityEngine
@@ -13,5 +13,9 @@ namespace UnityEngine
     public class SpaceAttribute : Attribute
     {
         public SpaceAttribute(float height) { }
+    }
+
+    public class SerializeField : Attribute
+    {
     }
 }

@@ -17,6 +17,7 @@ namespace UnityEngine
         static bool Dead(Object o) => (object)o == null || o.destroyed;
         public static bool operator ==(Object a, Object b) => Dead(a) ? Dead(b) : !Dead(b) && ReferenceEquals(a, b);
         public static bool operator !=(Object a, Object b) => !(a == b);
+        public static implicit operator bool(Object o) => !Dead(o);
 
         public static void Destroy(Object obj, float t = 0) => Host.Destroy(obj, t);
         public static void DestroyObject(Object obj, float t = 0) => Host.Destroy(obj, t);
@@ -69,7 +70,7 @@ namespace UnityEngine
         {
             for (var t = from.GetType(); t != typeof(Object); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (!f.IsDefined(typeof(NonSerializedAttribute)) && !f.IsInitOnly && (f.IsPublic || t.Assembly == typeof(Object).Assembly))
+                    if (!f.IsDefined(typeof(NonSerializedAttribute)) && !f.IsInitOnly && (f.IsPublic || t.Assembly == typeof(Object).Assembly || f.IsDefined(typeof(SerializeField))))
                         f.SetValue(to, Remap(f.GetValue(from), map));
         }
 
