@@ -185,7 +185,7 @@ public class SnakeFireLeft : MonoBehaviour {
 
 		if (checkSide == true) {
 			// When checkSide is true the snake fires only once it is at least 1.5 beyond its
-			// start. The fourth case uses 0.1 instead.
+			// start.
 			if (transform.position.x - MainCharactor.transform.position.x >= 0.0f && transform.position.x - MainCharactor.transform.position.x <= distance && transform.position.y >= MainCharactor.transform.position.y && check == true && checkIce == false) {
 
 				if (transform.position.x - positionSnakeStart >= 1.5f) {
@@ -215,9 +215,7 @@ public class SnakeFireLeft : MonoBehaviour {
 			}
 
 			if (transform.position.x - MainCharactor.transform.position.x <= 0.0f && transform.position.x - MainCharactor.transform.position.x >= -distance && transform.position.y <= MainCharactor.transform.position.y && check == true && checkIce == false) {
-				// This threshold is 0.1, unlike the 1.5 used by the other three checkSide
-				// branches.
-				if (transform.position.x - positionSnakeStart >= 0.1f) {
+				if (transform.position.x - positionSnakeStart >= 1.5f) {
 					animator.Play ("SnakeLeftHigh");
 					Invoke ("snakeFireRightHigh", 0.5f);
 					check = false;

@@ -181,11 +181,8 @@ public class SnakeFishPipeTests : SceneTest
         Assert.True(snakes[4] != null);
     }
 
-    [Fact]
-    public void SnakeFireLeftTurnedByRotateMovesLengthAlongXAndBackFiresAndDiesTurnedBack()
+    static SnakeFireLeft SnakeLeft(bool checkSide)
     {
-        Box("Ground", -6, -0.5f, 9, 1);
-        Player(-3, 0.5f);
         var go = Asleep("SnakeFireLeft", 0, 0);
         Body(go, 1).AddComponent<tk2dSprite>();
         var s = go.AddComponent<SnakeFireLeft>();
@@ -197,7 +194,18 @@ public class SnakeFishPipeTests : SceneTest
         s.Scale = 1;
         s.distance = 5;
         s.Rotate = 90;
+        s.checkSide = checkSide;
         go.SetActive(true);
+        return s;
+    }
+
+    [Fact]
+    public void SnakeFireLeftTurnedByRotateMovesLengthAlongXAndBackFiresAndDiesTurnedBack()
+    {
+        Box("Ground", -6, -0.5f, 9, 1);
+        Player(-3, 0.5f);
+        var s = SnakeLeft(false);
+        var go = s.gameObject;
         Host.Run(0.6f);
         Assert.Equal(90, s.Rotate);
         Assert.Equal(90, go.transform.rotation.eulerAngles.z, 3);
@@ -212,6 +220,18 @@ public class SnakeFishPipeTests : SceneTest
         Host.Run(0.2f);
         Assert.True(s == null);
         Assert.Equal(270, Assert.Single(Tagged("SnakeDie")).transform.rotation.eulerAngles.z, 3);
+    }
+
+    [Fact]
+    public void SideSnakeFireLeftFiresAtAPlayerAboveOnTheRightOnlyOnce1Point5Out()
+    {
+        Box("Ground", 5, -0.5f, 2, 1);
+        Player(5, 0.5f);
+        SnakeLeft(true);
+        Host.Run(0.7f);
+        Assert.Empty(Tagged("Fire"));
+        Host.Run(0.6f);
+        Near(new Vector2(1, 1), Assert.Single(Tagged("Fire")).GetComponent<Rigidbody2D>().velocity);
     }
 
     [Fact]
