@@ -2,8 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The player: stores the move input and runs, crouch-walks, jumps, shoots or spins through its
-/// Controller; registers itself as GameManager's Player when it wakes. A positive localScale.x
-/// faces right.
+/// Controller, or climbs a ladder; registers itself as GameManager's Player when it wakes. A
+/// positive localScale.x faces right.
 /// </summary>
 public class MainCharacter : MonoBehaviour
 {
@@ -18,6 +18,7 @@ public class MainCharacter : MonoBehaviour
     public float RunSpeed = 6f;
     public float CrouchSpeed = 3f;
     public float JumpForce = 7f;
+    public float ClimbSpeed = 2f;
     public bool TreeColliding;
     public bool PoleColliding;
     public bool TreeTransferColliding;
@@ -41,6 +42,38 @@ public class MainCharacter : MonoBehaviour
         // it still.
         if (BehaviorState.CanMoveFreely)
             Move();
+    }
+
+    void FixedUpdate()
+    {
+        // At a ladder an up move starts the climb that Ladder ends.
+        if (BehaviorState.LadderColliding && !BehaviorState.LadderClimbing && _verticalMove > 0)
+        {
+            BehaviorState.LadderClimbing = true;
+            BehaviorState.CanMoveFreely = false;
+            _controller.CollisionsOff();
+        }
+        if (BehaviorState.LadderClimbing)
+            LadderClimb();
+    }
+
+    /// <summary>
+    /// Moves the climber up or down at LadderClimbingSpeed, still with no vertical move; coming down
+    /// onto the ground ends the climb as Ladder ends it at the top.
+    /// </summary>
+    private void LadderClimb()
+    {
+        if (_verticalMove < 0 && _controller.State.IsGrounded)
+        {
+            BehaviorState.LadderClimbing = false;
+            BehaviorState.CanMoveFreely = true;
+            BehaviorState.LadderClimbingSpeed = 0f;
+            _controller.CollisionsOn();
+            return;
+        }
+        BehaviorState.LadderClimbingSpeed = _verticalMove * ClimbSpeed;
+        // The body's next step adds its gravity to this speed: lifting by as much leaves the climb speed alone.
+        _controller.SetForce(new Vector2(0, BehaviorState.LadderClimbingSpeed - _controller.Gravity * Time.deltaTime));
     }
 
     private void Move()

@@ -112,38 +112,72 @@ public class PlatformTests : SceneTest
         Assert.Equal(20, platform.layer);
     }
 
-    // A ladder trigger from y 0 to 4 at x 0 and a climbing player with no gravity beside it, held by the ladder.
+    // A ladder trigger from y 0 to 4 at x 0 (on layer 2, outside the player's mask) and a player beside it
+    // on layer-8 ground, its Controller's _ground, that has started to climb by its own up move.
     MainCharacter Climber(GameObject ladderPlatform, out GameObject ladder)
     {
-        Box("Ground", 0, -0.5f, 20, 1);
+        Box("Ground", 0, -0.5f, 20, 1, 8);
         ladder = Asleep("Ladder", 0, 2);
+        ladder.layer = 2;
         var box = ladder.AddComponent<BoxCollider2D>();
         box.size = new Vector2(1, 4);
         box.isTrigger = true;
         ladder.AddComponent<Ladder>().ladderPlatform = ladderPlatform;
         ladder.SetActive(true);
-        var player = Player(0.3f, 0.5f);
-        player._controller.Gravity = 0;
-        Host.Step();
-        player.BehaviorState.LadderClimbing = true;
-        player.BehaviorState.CanMoveFreely = false;
-        player._controller.CollisionsOff();
+        var player = Player(0.3f, 0.5f, 257);
+        player._controller._ground = 256;
+        player.SetVerticalMove(1);
+        Host.Step(2);
+        Assert.True(player.BehaviorState.LadderClimbing);
+        Assert.Equal(256, (int)player._controller.PlatformMask);
         return player;
     }
 
     [Fact]
-    public void ClimbingCharacterIsHeldOnTheLadderAndStopsAboveItsPlatform()
+    public void UpMoveClimbsHeldOnTheLadderThroughItsPlatformAndStandsOnIt()
     {
-        var player = Climber(new GameObject("Top") { transform = { position = new Vector3(0, 3, 0) } }, out _);
-        Assert.True(player.BehaviorState.LadderColliding);
+        // The platform box's top is at its y, 3.
+        var top = Box("Top", 0, 3, 2, 0.5f);
+        top.GetComponent<BoxCollider2D>().offset = new Vector2(0, -0.25f);
+        var player = Climber(top, out _);
         var c = player._controller;
-        c.SetVerticalForce(2);
         Host.Step();
         Assert.Equal(0f, player.transform.position.x);
+        Assert.True(player.transform.position.y > 0.5f);
         while (player.BehaviorState.LadderClimbing && player.transform.position.y < 5) Host.Step();
         Assert.InRange(c.BottomPosition.y, 3f, 3.05f);
         Assert.True(player.BehaviorState.CanMoveFreely);
-        Assert.Equal(1, (int)c.PlatformMask);
+        Assert.Equal(257, (int)c.PlatformMask);
+        player.SetVerticalMove(0);
+        Host.Run(0.5f);
+        Assert.True(c.State.IsGrounded);
+        Assert.Equal(3f, c.BottomPosition.y, 2);
+    }
+
+    [Fact]
+    public void ClimberStaysStillWithNoMoveAndClimbsDownToWalkAway()
+    {
+        var player = Climber(null, out _);
+        var c = player._controller;
+        Host.Run(0.5f);
+        Assert.Equal(1.5f, player.transform.position.y, 1);
+        player.SetVerticalMove(0);
+        Host.Step();
+        float y = player.transform.position.y;
+        Host.Run(0.5f);
+        Assert.Equal(y, player.transform.position.y, 4);
+        Assert.True(player.BehaviorState.LadderClimbing);
+        player.SetVerticalMove(-1);
+        Host.Run(0.6f);
+        Assert.False(player.BehaviorState.LadderClimbing);
+        Assert.True(c.State.IsGrounded);
+        Assert.Equal(0.5f, player.transform.position.y, 2);
+        Assert.Equal(257, (int)c.PlatformMask);
+        player.SetHorizontalMove(1);
+        player.RunStart();
+        Host.Run(0.5f);
+        Assert.True(player.transform.position.x > 1);
+        Assert.False(player.BehaviorState.LadderClimbing);
     }
 
     [Fact]
@@ -177,12 +211,11 @@ public class PlatformTests : SceneTest
         player.transform.position = new Vector3(0, 4.505f, 0);
         ladder.SendMessage("OnTriggerStay2D", box);
         Assert.False(player.BehaviorState.LadderClimbing);
-        Assert.Equal(1, (int)player._controller.PlatformMask);
+        Assert.Equal(257, (int)player._controller.PlatformMask);
 
-        player.BehaviorState.LadderClimbing = true;
-        player.BehaviorState.CanMoveFreely = false;
         player.transform.position = new Vector3(0, 1, 0);
         Host.Step();
+        Assert.True(player.BehaviorState.LadderClimbing);
         player.transform.position = new Vector3(2, 1, 0);
         Host.Step();
         Assert.False(player.BehaviorState.LadderColliding);

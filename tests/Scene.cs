@@ -35,15 +35,15 @@ public abstract class SceneTest
         return go;
     }
 
-    /// <summary>The player (tag "Player", 1 x 1 box, kinematic body, Controller on Default, MainCharacter, animator), awake.</summary>
-    protected static MainCharacter Player(float x, float y)
+    /// <summary>The player (tag "Player", 1 x 1 box, kinematic body, Controller on Default or the mask given, MainCharacter, animator), awake.</summary>
+    protected static MainCharacter Player(float x, float y, int mask = 1)
     {
         var go = Asleep("Player", x, y);
         go.tag = "Player";
         go.layer = PlayerLayer;
         go.AddComponent<BoxCollider2D>().size = new Vector2(1, 1);
         go.AddComponent<Rigidbody2D>().isKinematic = true;
-        go.AddComponent<Controller>().PlatformMask = 1;
+        go.AddComponent<Controller>().PlatformMask = mask;
         go.AddComponent<tk2dSpriteAnimator>();
         var player = go.AddComponent<MainCharacter>();
         go.SetActive(true);
