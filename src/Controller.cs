@@ -557,9 +557,8 @@ public class Controller : MonoBehaviour
             return;
         }
 
-        // Reach when airborne is the planned rise multiplied by deltaTime again, so it stays small
-        // above half the height.
-        float rayDistance = (!State.IsGrounded) ? _newPosition.y * Time.deltaTime : RayOffset;
+        // Reach when airborne is this step's planned rise above half the height.
+        float rayDistance = (!State.IsGrounded) ? _newPosition.y : RayOffset;
         rayDistance += _rayBoundsRectangle.height / 2;
 
         var hitConnected = false;

@@ -401,7 +401,7 @@ public class ControllerEnemy : MonoBehaviour
 	protected virtual void CastRaysAbove()
 	{
 		// we determine the distance of our rays by adding the collider height and the offset
-		var distance = !State.IsGrounded ? _newPosition.y * Time.deltaTime : RayOffset;
+		var distance = !State.IsGrounded ? _newPosition.y : RayOffset;
 		distance += _rayBoundsRectangle.height / 2;
 
 		// we define a couple of variables for future use

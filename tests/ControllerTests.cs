@@ -73,19 +73,25 @@ public class ControllerTests : SceneTest
     [Fact]
     public void CeilingStopsARise()
     {
-        Box("Ceiling", 0, 3.5f, 4, 1);
+        Box("Ceiling", 0, 3.5f, 20, 1);
         var c = Body(0, 0.5f);
         c.SetVerticalForce(10);
-        bool hit = false;
-        float top = 0;
+        var enemy = Enemy(5, 0.5f, out _);
+        enemy.SetVerticalForce(20);
+        bool hit = false, enemyHit = false;
+        float top = 0, enemyTop = 0;
         for (int i = 0; i < 30; i++)
         {
             Host.Step();
             hit |= c.State.IsCollidingAbove;
+            enemyHit |= enemy.State.IsCollidingAbove;
             top = System.Math.Max(top, c.transform.position.y);
+            enemyTop = System.Math.Max(enemyTop, enemy.transform.position.y);
         }
-        Assert.True(hit);
-        Assert.InRange(top, 2.5f, 2.6f);
+        // Each stops under the ceiling's bottom (3), the body within a step of it, the enemy at it.
+        Assert.True(hit && enemyHit);
+        Assert.InRange(top, 2.3f, 2.5f);
+        Assert.Equal(2.5f, enemyTop, 3);
     }
 
     [Fact]

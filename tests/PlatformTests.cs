@@ -96,9 +96,10 @@ public class PlatformTests : SceneTest
     [Fact]
     public void OneWayPlatformIsOnLayer0WhileTheGroundedPlayerIsUnderIt()
     {
-        Box("Ground", 0, -0.5f, 20, 1);
+        // The player's mask holds its ground (layer 8) and not layer 0, so it jumps through the platform.
+        Box("Ground", 0, -0.5f, 20, 1, 8);
         var platform = Platform(true);
-        var player = Player(0, 0.5f);
+        var player = Player(0, 0.5f, 1 << 8);
         Host.Step(2);
         Assert.Equal(0, platform.layer);
         player.JumpStart();
