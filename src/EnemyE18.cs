@@ -141,14 +141,11 @@ public class EnemyE18 : MonoBehaviour {
 		    
 			if (!checkIce)
 			{
-				// checkIce makes sure only one ice cube is spawned per freeze.
+				// checkIce makes sure only one ice cube and one thaw timer start per freeze.
 				Invoke("Ice", 0);
 				checkIce = true;
+				StartCoroutine("WaitForFrozen");
 			}
-			
-			// This runs every frozen frame, so several WaitForFrozen coroutines can be started;
-			// the first to finish thaws the enemy.
-			StartCoroutine("WaitForFrozen");
 		}
 		
 		if (EnemyState.Idle) {

@@ -282,6 +282,21 @@ public class EnemyTests : SceneTest
         Assert.True(e == null);
     }
 
+    [Fact]
+    public void E18FrozenAgainJustAfterThawingStaysFrozenInItsNewCube()
+    {
+        Box("Ground", 0, -0.5f, 40, 1);
+        Player(-5, 0.5f);
+        var e = E18(0, 2);
+        Hit("Ice", 0, 2);
+        Host.Run(6.1f);
+        Assert.False(e.EnemyState.Frozen);
+        Hit("Ice", 0, 2);
+        Host.Run(1);
+        Assert.True(e.EnemyState.Frozen);
+        Assert.Equal(("Frozen", "CubeIce(Clone)"), (Clip(e), e.transform.GetChild(1).name));
+    }
+
     [Theory]
     [InlineData("Fire")]
     [InlineData("Kill")]
