@@ -424,6 +424,9 @@ public class WordMap : MonoBehaviour
                 }
             }
         }
+        // Nothing was loaded (an update notice, a bonus without a key, or no node here): taps are
+        // taken again.
+        checkPlay = false;
     }
 
     /// <summary>

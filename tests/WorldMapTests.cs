@@ -194,6 +194,8 @@ public class WorldMapTests : SceneTest
         map.PlayGame();
         Assert.True(notice.activeSelf);
         Assert.Null(Host.LevelLoaded);
+        Tap(p[5].transform.position); // the map still takes taps
+        WalkTo(p[5], p[5]);
     }
 
     [Fact]
