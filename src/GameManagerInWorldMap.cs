@@ -69,9 +69,11 @@ public class GameManagerInWorldMap : MonoBehaviour {
 	// Update is called once per frame
 	void Update () 
 	{
-		if (Input.GetMouseButtonDown(0)) 
+		// A tap during a walk along the path is ignored; each tap finds the start node anew.
+		if (Input.GetMouseButtonDown(0) && !checkMove) 
 		{
 			Vector3 touchPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+			checkPointStart = false;
 			StartEndPointMove (touchPos);
 			StartEndPointBonus (touchPos);
 			// A move needs both the current node under the player and a tapped node tagged "Test".

@@ -270,6 +270,23 @@ public class WorldMapTests : SceneTest
     }
 
     [Fact]
+    public void OldMapTapsDuringAWalkLeaveItToItsEnd()
+    {
+        OldMap(out var n, out var branch);
+        Tap(n[3].transform.position);
+        Host.Run(1);
+        Tap(n[0].transform.position); // on node 1
+        Host.Run(0.5f);
+        Tap(n[1].transform.position); // between nodes 1 and 2
+        Host.Run(2);
+        Assert.True(At(n[3], 0.1f), $"{hero.transform.position}");
+        Tap(branch.transform.position);
+        Host.Run(2.5f);
+        Tap(n[0].transform.position); // on the branch
+        WalkTo(branch, branch, 0.1f);
+    }
+
+    [Fact]
     public void OldMapTapOnABonusWalksTheBranchThroughNodeInfoAndBack()
     {
         OldMap(out var n, out var branch);
