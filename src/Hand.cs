@@ -21,9 +21,10 @@ public class Hand : MonoBehaviour {
 		CheckRayCast();
 		if (rayDown)
 		{
-			// Kinematic keeps any existing velocity but ignores gravity, so this only holds if
-			// velocity is zero.
+			// Kinematic keeps any existing velocity but ignores gravity, so the fall's velocity is
+			// dropped for it to hold.
 			GetComponent<Rigidbody2D>().isKinematic = true;
+			GetComponent<Rigidbody2D>().velocity = Vector2.zero;
 		} else {
 			GetComponent<Rigidbody2D>().isKinematic = false;
 		}

@@ -528,4 +528,18 @@ public class FireTests : SceneTest
         Host.Step();
         Assert.True(swam == null);
     }
+
+    [Fact]
+    public void HandShorterThanItsRayHoldsAboveTheGround()
+    {
+        Box("Ground", 0, -0.5f, 4, 1);
+        var hand = Asleep("Hand", 0, 3);
+        hand.layer = 12;
+        hand.AddComponent<BoxCollider2D>().size = new Vector2(1, 1);
+        hand.AddComponent<Rigidbody2D>();
+        hand.AddComponent<Hand>().LayerMask = 1;
+        hand.SetActive(true);
+        Host.Run(1.5f);
+        Assert.InRange(hand.transform.position.y, 0.6f, 0.8f);
+    }
 }
