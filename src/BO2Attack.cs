@@ -64,6 +64,7 @@ public class BO2Attack : MonoBehaviour
             BossStartDie = true;
             BossStartAttack = false;
             BossStartIdle = false;
+            bossIsAttacked = false;
         }
         // Each hit is counted once: the jump collider is disabled and isAttacked is cleared in the
         // same frame, so a single contact cannot add twice.
