@@ -374,11 +374,11 @@ public class Controller : MonoBehaviour
                     {
                         if (directionX > 0f)
                         {
-                            State.IsCollidingRight = false;
+                            State.IsCollidingLeft = false;
                         }
                         else
                         {
-                            State.IsCollidingLeft = false;
+                            State.IsCollidingRight = false;
                         }
 
                         return;
