@@ -48,8 +48,8 @@ public class Elevator : MonoBehaviour {
 		if(x == sizeElevator ){
 			// Runs every frame once all segments exist; for 3 segments the size is 2.4 wide,
 			// offset 0.8, centring the box over segments at 0, 0.8 and 1.6.
-			GetComponent<BoxCollider2D>().size = new Vector2 (0.8f * sizeElevator, 0.5f);
-			GetComponent<BoxCollider2D>().offset = new Vector2 (0.4f * (sizeElevator - 1), -0.4f);
+			GetComponent<BoxCollider2D>().size = new Vector2 (sizeX * sizeElevator, 0.5f);
+			GetComponent<BoxCollider2D>().offset = new Vector2 (sizeX / 2 * (sizeElevator - 1), -0.4f);
 		}
 	}
 	public void StartRun(){
