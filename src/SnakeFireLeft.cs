@@ -129,9 +129,8 @@ public class SnakeFireLeft : MonoBehaviour {
 		if (Rotate == 270 && checkIce == false) {
 			
 			if (checkPlayer == true) {
-				// This is an exact float comparison. It only matches when the position equals the
-				// start x exactly, for example after Sleep has stopped the body there.
-				if (GetComponent <Transform> ().position.x - positionSnakeStart == 0.0f) {
+				// For Rotate 270 it halts within 0.01 of the start x, or past it after the stop there.
+				if (GetComponent <Transform> ().position.x - positionSnakeStart <= 0.01f) {
 					startSnake = false;
 				} else {
 					startSnake = true;
