@@ -117,20 +117,20 @@ public class SnakeFire : MonoBehaviour
 			// the top before VelocityDown sends it back down.
 			if (position.y - this.positionSnakeStart >= this.Length)
 			{
-				// Up follows VelocityY, so this stop is met again each frame until VelocityDown and
-				// stops the body again; the way down is queued on the first of them only.
+				// Up follows VelocityY, so this is met again each frame until VelocityDown: each
+				// frame stops the body, but only the first turns the snake and queues the turn.
 				base.GetComponent<Rigidbody2D>().Sleep();
-				this.Sleep = true;
 				if (!this.StartDown)
 				{
+					this.Sleep = true;
+					this.StartDown = true;
+					this.StartUp = false;
+					this.Up = false;
 					base.Invoke("VelocityDown", 2f);
-					// Sleep blocks the velocity refresh further down; the stop sets it again each
-					// frame, so the stopped snake is not pushed on before the Invoke fires.
+					// Sleep blocks the velocity refresh further down for 1 second, so the stopped
+					// snake is not pushed on before the Invoke fires.
 					base.StartCoroutine("WaitForSleep");
 				}
-				this.StartDown = true;
-				this.StartUp = false;
-				this.Up = false;
 			}
 		}
 		// Reaching or passing the base while moving down stops the snake and sends it up again
@@ -138,15 +138,15 @@ public class SnakeFire : MonoBehaviour
 		if (!this.Up && this.positionSnakeStart - base.GetComponent<Transform>().position.y >= 0f)
 		{
 			base.GetComponent<Rigidbody2D>().Sleep();
-			this.Sleep = true;
 			if (!this.StartUp)
 			{
+				this.Sleep = true;
+				this.StartUp = true;
+				this.StartDown = false;
+				this.Up = true;
 				base.Invoke("VelocityUp", 2f);
 				base.StartCoroutine("WaitForSleep");
 			}
-			this.StartUp = true;
-			this.StartDown = false;
-			this.Up = true;
 		}
 		// While frozen the snake leaves the "Enemy" layer, so anything that filters on that layer
 		// skips it.
@@ -175,8 +175,7 @@ public class SnakeFire : MonoBehaviour
 		if (this.Up)
 		{
 			position = base.GetComponent<Transform>().position;
-			// Keeps the speed at full magnitude while rising, while Sleep is clear: WaitForSleep
-			// clears it, but a stop sets it again each frame it waits.
+			// Keeps the speed at full magnitude while rising, once the 1-second Sleep has run out.
 			if (position.y - this.positionSnakeStart < this.Length && !this.Sleep && this.StartUp)
 			{
 				this.VelocityY = this.startVelocity;
