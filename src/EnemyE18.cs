@@ -198,7 +198,7 @@ public class EnemyE18 : MonoBehaviour {
 	public void Ice()
 	{
 		Vector3 cube = transform.position;
-		cloneIce = Instantiate(CubeIce,cube, Quaternion.identity) as GameObject;
+		cloneIce = Instantiate(CubeIce,cube, Quaternion.identity);
 		// After parenting, the position is reassigned so the cube sits exactly on the enemy.
 		Vector3 v3 = new Vector3(transform.position.x, transform.position.y, transform.position.z);
 		cloneIce.transform.SetParent (transform);
@@ -256,7 +256,7 @@ public class EnemyE18 : MonoBehaviour {
 				GameObject textP;
 				textPoint.GetComponent<MoveText>().SetText(PointsToAdd);
 				
-				textP = Instantiate(textPoint, transform.position, Quaternion.identity) as GameObject;
+				textP = Instantiate(textPoint, transform.position, Quaternion.identity);
 			}
 			checkIce = false;
             EnemyState.Idle = false;
@@ -284,7 +284,7 @@ public class EnemyE18 : MonoBehaviour {
 				// value.
 				textPoint.GetComponent<MoveText>().SetText(PersistentSingleton<GameManager>.Instance.PointDemEnemy*2);
 				Vector3 tostring = new Vector3(transform.position.x, transform.position.y+0.8f, transform.position.z);
-				GameObject textP = Instantiate(textPoint, tostring, Quaternion.identity) as GameObject;
+				GameObject textP = Instantiate(textPoint, tostring, Quaternion.identity);
 				PersistentSingleton<GameManager>.Instance.demEnemy++;
 				PersistentSingleton<GameManager>.Instance.PointDemEnemy = PersistentSingleton<GameManager>.Instance.PointDemEnemy * 2;
 			}
@@ -339,6 +339,6 @@ public class EnemyE18 : MonoBehaviour {
     public static RaycastHit2D CorgiRayCast(Vector2 rayOriginPoint, Vector2 rayDirection, float rayDistance, LayerMask mask, bool debug, Color color)
     {
         Debug.DrawRay(rayOriginPoint, rayDirection * rayDistance, color);
-        return (Physics2D.Raycast(rayOriginPoint, rayDirection, rayDistance, (int)mask));
+        return (Physics2D.Raycast(rayOriginPoint, rayDirection, rayDistance, mask));
     }
 }
