@@ -253,10 +253,9 @@ public class EnemyE18 : MonoBehaviour {
 			if (!checkDie1) {
 				checkDie1 = true;
 				PersistentSingleton<GameManager>.Instance.AddPoints(PointsToAdd);
-				GameObject textP;
 				textPoint.GetComponent<MoveText>().SetText(PointsToAdd);
 				
-				textP = Instantiate(textPoint, transform.position, Quaternion.identity);
+				Instantiate(textPoint, transform.position, Quaternion.identity);
 			}
 			checkIce = false;
             EnemyState.Idle = false;
@@ -283,8 +282,8 @@ public class EnemyE18 : MonoBehaviour {
 				// The text is set on the prefab before cloning so the new instance shows the
 				// value.
 				textPoint.GetComponent<MoveText>().SetText(PersistentSingleton<GameManager>.Instance.PointDemEnemy*2);
-				Vector3 tostring = new Vector3(transform.position.x, transform.position.y+0.8f, transform.position.z);
-				GameObject textP = Instantiate(textPoint, tostring, Quaternion.identity);
+				Vector3 textPos = new Vector3(transform.position.x, transform.position.y+0.8f, transform.position.z);
+				Instantiate(textPoint, textPos, Quaternion.identity);
 				PersistentSingleton<GameManager>.Instance.demEnemy++;
 				PersistentSingleton<GameManager>.Instance.PointDemEnemy = PersistentSingleton<GameManager>.Instance.PointDemEnemy * 2;
 			}
