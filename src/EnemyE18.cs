@@ -197,12 +197,11 @@ public class EnemyE18 : MonoBehaviour {
 
 	public void Ice()
 	{
-		Vector3 cube = transform.position;
-		cloneIce = Instantiate(CubeIce,cube, Quaternion.identity);
+		cloneIce = Instantiate(CubeIce,transform.position, Quaternion.identity);
 		// After parenting, the position is reassigned so the cube sits exactly on the enemy.
-		Vector3 v3 = new Vector3(transform.position.x, transform.position.y, transform.position.z);
+		Vector3 posIce = new Vector3(transform.position.x, transform.position.y, transform.position.z);
 		cloneIce.transform.SetParent (transform);
-		cloneIce.transform.position = v3;
+		cloneIce.transform.position = posIce;
 	}
 
 	void TurnOffGravity()
