@@ -364,8 +364,8 @@ public class EnemyE07B : MonoBehaviour
                 // The value is set on the textPoint prefab before it is instantiated, so the clone
                 // carries the number.
                 textPoint.GetComponent<MoveText>().SetText(PointsToAdd);
-                Vector3 pos1 = new Vector3(transform.position.x, transform.position.y + 0.8f, transform.position.z);
-                GameObject obj = Instantiate(textPoint, pos1, Quaternion.identity);
+                Vector3 textPos = new Vector3(transform.position.x, transform.position.y + 0.8f, transform.position.z);
+                Instantiate(textPoint, textPos, Quaternion.identity);
             }
 
             gameObject.tag = "Untagged";
@@ -1052,8 +1052,8 @@ public class EnemyE07B : MonoBehaviour
                 // later stomps.
                 PersistentSingleton<GameManager>.Instance.AddPoints(PersistentSingleton<GameManager>.Instance.PointDemEnemy * 2);
                 textPoint.GetComponent<MoveText>().SetText(PersistentSingleton<GameManager>.Instance.PointDemEnemy * 2);
-                Vector3 pos1 = new Vector3(transform.position.x, transform.position.y + 0.8f, transform.position.z);
-                GameObject obj = Instantiate(textPoint, pos1, Quaternion.identity);
+                Vector3 textPos = new Vector3(transform.position.x, transform.position.y + 0.8f, transform.position.z);
+                Instantiate(textPoint, textPos, Quaternion.identity);
 
                 PersistentSingleton<GameManager>.Instance.demEnemy++;
                 PersistentSingleton<GameManager>.Instance.PointDemEnemy *= 2;
