@@ -314,9 +314,9 @@ public class EnemyE07B : MonoBehaviour
     {
         Vector2 FirePos = new Vector2(transform.position.x, transform.position.y + 1.55f);
 
-        GameObject obj = Instantiate(FireE07, FirePos, Quaternion.identity);
-        obj.GetComponent<FireE10>().SetDirection(transform.localScale.x);
-        obj.GetComponent<FireE10>().SetTimeDestroy(10);
+        GameObject fireball = Instantiate(FireE07, FirePos, Quaternion.identity);
+        fireball.GetComponent<FireE10>().SetDirection(transform.localScale.x);
+        fireball.GetComponent<FireE10>().SetTimeDestroy(10);
     }
 
     /// <summary>
@@ -1095,8 +1095,8 @@ public class EnemyE07B : MonoBehaviour
                 checkBurn = true;
 
                 Vector3 parPos = new Vector3(transform.position.x, transform.position.y, transform.position.z);
-                GameObject getObject = Instantiate(FireBurn, parPos, Quaternion.identity);
-                getObject.transform.SetParent(transform);
+                GameObject burnEffect = Instantiate(FireBurn, parPos, Quaternion.identity);
+                burnEffect.transform.SetParent(transform);
                 Destroy(gameObject, 0.5f);
             }
         }
