@@ -325,8 +325,7 @@ public class EnemyE07B : MonoBehaviour
     /// </summary>
     public void Ice()
     {
-        Vector3 pos = transform.position;
-        cloneIce = Instantiate(CubeIce, pos, Quaternion.identity);
+        cloneIce = Instantiate(CubeIce, transform.position, Quaternion.identity);
 
         Vector3 posIce = new Vector3(transform.position.x, transform.position.y + 0.75f, transform.position.z);
         cloneIce.transform.SetParent(transform);
