@@ -51,7 +51,7 @@ public class EnemyE07B : MonoBehaviour
 
     public float HightDie;
     public Vector3 EndValueDie;
-    private Sequence myAnim0;
+    private Sequence jumpTween;
     private bool checkDie1, checkDie2;
     public GameObject textPoint;
 
@@ -379,12 +379,12 @@ public class EnemyE07B : MonoBehaviour
             _controller.CollisionsOff();
             // direction is ±1. For example, with EndValueDie.x = 3 and a wall hit on the right
             // (direction = -1), the jump ends 3 units to the left.
-            Vector3 temp = new Vector3(transform.position.x + direction * EndValueDie.x, transform.position.y + EndValueDie.y, 0);
+            Vector3 jumpTarget = new Vector3(transform.position.x + direction * EndValueDie.x, transform.position.y + EndValueDie.y, 0);
             // A new jump starts only if no tween exists or the old one has stopped. This keeps the
             // per-frame call from restarting the arc.
-            if (myAnim0 == null || !myAnim0.IsPlaying())
+            if (jumpTween == null || !jumpTween.IsPlaying())
             {
-                myAnim0 = transform.DOJump(temp, HightDie, 1, 2f);
+                jumpTween = transform.DOJump(jumpTarget, HightDie, 1, 2f);
             }
 
             StartCoroutine("WaitForDie");
