@@ -43,7 +43,7 @@ public class EnemyE07B : MonoBehaviour
     public GameObject ground;
 
     private bool checkParent;
-    private bool checkaddtest;
+    private bool thrownSideways;
     private bool coFire;
     private bool checkIdle;
 
@@ -100,7 +100,7 @@ public class EnemyE07B : MonoBehaviour
         // Set only by a normal throw in FixedUpdate. While airborne the thrown body keeps being
         // pushed sideways in the player's facing direction. Once it lands, FixedUpdate turns it
         // into a Die1 death.
-        if (checkaddtest && !_controller.State.IsGrounded)
+        if (thrownSideways && !_controller.State.IsGrounded)
         {
             _controller.AddHorizontalForce(ThrowForceX);
         }
@@ -992,7 +992,7 @@ public class EnemyE07B : MonoBehaviour
             if (!HoldUp)
             {
                 TurnOnGravity();
-                checkaddtest = true;
+                thrownSideways = true;
                 _controller.SetVerticalForce(ThrowForce.y);
             }
             else
