@@ -1077,9 +1077,9 @@ public class EnemyE07B : MonoBehaviour
         Destroy(gameObject);
     }
 
-    public void SetHoldUp(bool x)
+    public void SetHoldUp(bool up)
     {
-        HoldUp = x;
+        HoldUp = up;
     }
 
     // Lava
