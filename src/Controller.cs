@@ -268,7 +268,7 @@ public class Controller : MonoBehaviour
             }
             else
             {
-                raycastHit2Ds[i] = Controller.CorgiRayCast(rayOrigin, directionX * Vector2.right, rayDistance, (LayerMask)((int)PlatformMask & ~(int)EdgeColliderPlatformMask), true, Color.red);
+                raycastHit2Ds[i] = Controller.CorgiRayCast(rayOrigin, directionX * Vector2.right, rayDistance, PlatformMask & ~EdgeColliderPlatformMask, true, Color.red);
             }
 
             if (raycastHit2Ds[i].distance > 0)
@@ -358,7 +358,7 @@ public class Controller : MonoBehaviour
             }
             else
             {
-                raycastHit2Ds[i] = Controller.CorgiRayCast(rayOrigin, directionX * Vector2.left, rayDistance, (LayerMask)((int)PlatformMask & ~(int)EdgeColliderPlatformMask), true, Color.yellow);
+                raycastHit2Ds[i] = Controller.CorgiRayCast(rayOrigin, directionX * Vector2.left, rayDistance, PlatformMask & ~EdgeColliderPlatformMask, true, Color.yellow);
             }
 
             if (raycastHit2Ds[i].distance > 0)
@@ -447,7 +447,7 @@ public class Controller : MonoBehaviour
             // them.
             if ((_newPosition.y > 0) && (!State.WasGroundedLastFrame))
             {
-                raycastHit2Ds[i] = Controller.CorgiRayCast(rayOrigin, -Vector2.up, rayDistance, (LayerMask)((int)PlatformMask & ~(int)EdgeColliderPlatformMask), true, Color.blue);
+                raycastHit2Ds[i] = Controller.CorgiRayCast(rayOrigin, -Vector2.up, rayDistance, PlatformMask & ~EdgeColliderPlatformMask, true, Color.blue);
             }
             else
             {
@@ -575,7 +575,7 @@ public class Controller : MonoBehaviour
         {
             var rayOrigin = Vector2.Lerp(rayOriginMin, rayOriginMax, i / (float)(NumberOfVerticalRays - 1));
 
-            raycastHit2Ds[i] = Controller.CorgiRayCast(rayOrigin, Vector2.up, rayDistance, (LayerMask)((int)PlatformMask & ~(int)EdgeColliderPlatformMask), true, Color.green);
+            raycastHit2Ds[i] = Controller.CorgiRayCast(rayOrigin, Vector2.up, rayDistance, PlatformMask & ~EdgeColliderPlatformMask, true, Color.green);
             if (raycastHit2Ds[i])
             {
                 hitConnected = true;
