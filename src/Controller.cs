@@ -60,8 +60,7 @@ public class Controller : MonoBehaviour
     {
         get
         {
-            Vector3 colliderCenter = Vector3.Scale(transform.localScale, _boxCollider.offset);
-            return colliderCenter;
+            return Vector3.Scale(transform.localScale, _boxCollider.offset);
         }
     }
 
@@ -69,8 +68,7 @@ public class Controller : MonoBehaviour
     {
         get
         {
-            Vector3 colliderPosition = transform.position + ColliderCenter;
-            return colliderPosition;
+            return transform.position + ColliderCenter;
         }
     }
 
@@ -78,8 +76,7 @@ public class Controller : MonoBehaviour
     {
         get
         {
-            Vector3 colliderSize = Vector3.Scale(transform.localScale, _boxCollider.size);
-            return colliderSize;
+            return Vector3.Scale(transform.localScale, _boxCollider.size);
         }
     }
 
