@@ -617,8 +617,8 @@ public class Controller : MonoBehaviour
             {
                 return;
             }
-            Vector3 vector3 = new Vector3(_externalForce.x, 0f, 0f);
-            attachedRigidbody.velocity = vector3.normalized * Physics2DPushForce;
+            Vector3 pushDirection = new Vector3(_externalForce.x, 0f, 0f);
+            attachedRigidbody.velocity = pushDirection.normalized * Physics2DPushForce;
         }
     }
 
