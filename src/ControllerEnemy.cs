@@ -328,8 +328,8 @@ public class ControllerEnemy : MonoBehaviour
 			else
 				contactArray[i] = CorgiRayCast(rayOriginPoint, -Vector2.up, distance, PlatformMask, true, Color.blue);
 			
-			Vector2 rayCastHit = contactArray[shortestDistanceIndex].point;
-			if (Mathf.Abs(rayCastHit.y - rayOriginPoint.y) < _smallValue)
+			Vector2 hitPoint = contactArray[shortestDistanceIndex].point;
+			if (Mathf.Abs(hitPoint.y - rayOriginPoint.y) < _smallValue)
 				break;
 			if (contactArray[i])
 			{
