@@ -17,7 +17,7 @@ public class Elevator : MonoBehaviour {
 
 	public GameObject Elevator2;
 
-	private int x;
+	private int segmentCount;
 
 	public int sizeElevator;
 
@@ -25,7 +25,7 @@ public class Elevator : MonoBehaviour {
 
 	// Use this for initialization
 	private void Start () {
-		x = 0;
+		segmentCount = 0;
 		Destroy(this.gameObject, timeDestroy);
 		Invoke("StartRun", timeDelay);
 	}
@@ -37,15 +37,15 @@ public class Elevator : MonoBehaviour {
 			// Passes the velocity to the platform so objects standing on it can follow it.
 			movingplatform.SpeedMovingPlatforms = Speed;
 		}
-		if(x <= sizeElevator-1 ){
-			GameObject obj = Instantiate(Elevator2);
-			obj.transform.parent = this.gameObject.transform;
-			// Segments are laid out to the right of the root in steps of sizeX; x = 2 with sizeX
+		if(segmentCount <= sizeElevator-1 ){
+			GameObject segment = Instantiate(Elevator2);
+			segment.transform.parent = this.gameObject.transform;
+			// Segments are laid out to the right of the root in steps of sizeX; segmentCount = 2 with sizeX
 			// 0.8 puts the third at +1.6.
-			obj.transform.position = new Vector2(GetComponent<Transform>().position.x + (x * sizeX), GetComponent<Transform>().position.y);
-			x++;
+			segment.transform.position = new Vector2(GetComponent<Transform>().position.x + (segmentCount * sizeX), GetComponent<Transform>().position.y);
+			segmentCount++;
 		}
-		if(x == sizeElevator ){
+		if(segmentCount == sizeElevator ){
 			// Runs every frame once all segments exist; for 3 segments the size is 2.4 wide,
 			// offset 0.8, centring the box over segments at 0, 0.8 and 1.6.
 			GetComponent<BoxCollider2D>().size = new Vector2 (sizeX * sizeElevator, 0.5f);
