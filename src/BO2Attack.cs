@@ -160,7 +160,7 @@ public class BO2Attack : MonoBehaviour
     /// </summary>
     public void Hold()
     {
-        BossHold = (GameObject)Instantiate(effectBoss2Hold);
+        BossHold = Instantiate(effectBoss2Hold);
         BossHold.transform.position = new Vector2(transform.position.x, transform.position.y + 1);
         i = checkplayerjump.i;
         animator.Play("Hit");
