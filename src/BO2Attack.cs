@@ -37,7 +37,7 @@ public class BO2Attack : MonoBehaviour
     public bool checkBossAttack;
     public bool checkFlyPlayerCollider;
     GameObject BossHold;
-    int i;
+    int hitCountAtHold;
     void Start()
     {
         // Anchor for the charge and the knock-back; re-read whenever checkPosition is raised by
@@ -162,7 +162,7 @@ public class BO2Attack : MonoBehaviour
     {
         BossHold = Instantiate(effectBoss2Hold);
         BossHold.transform.position = new Vector2(transform.position.x, transform.position.y + 1);
-        i = checkplayerjump.i;
+        hitCountAtHold = checkplayerjump.i;
         animator.Play("Hit");
         // Colliders stay off until CoverDown turns them back on.
         GetComponent<BoxCollider2D>().enabled = false;
@@ -323,7 +323,7 @@ public class BO2Attack : MonoBehaviour
     IEnumerator WaitForCoverDown()
     {
         yield return new WaitForSeconds(2f);
-        if (i == checkplayerjump.i)
+        if (hitCountAtHold == checkplayerjump.i)
         {
             BossStartCoverDown = true;
         }
