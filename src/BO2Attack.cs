@@ -46,8 +46,7 @@ public class BO2Attack : MonoBehaviour
         speedStart = speed.x;
         animator = GetComponent<tk2dSpriteAnimator>();
         speedBack = speedBackAfterHit.x;
-        GameObject mainchar = GameObject.FindGameObjectWithTag("Player");
-        Mainchar = mainchar.transform;
+        Mainchar = GameObject.FindGameObjectWithTag("Player").transform;
     }
 
     // Update is called once per frame
