@@ -266,7 +266,7 @@ public class FireBoom : MonoBehaviour
     public static RaycastHit2D CorgiRayCast(Vector2 rayOriginPoint, Vector2 rayDirection, float rayDistance, LayerMask mask, bool debug, Color color)
     {
         Debug.DrawRay(rayOriginPoint, rayDirection * rayDistance, color);
-        return (Physics2D.Raycast(rayOriginPoint, rayDirection, rayDistance, (int)mask));
+        return (Physics2D.Raycast(rayOriginPoint, rayDirection, rayDistance, mask));
     }
 
     void Delay()
