@@ -222,16 +222,16 @@ public class FireBoom : MonoBehaviour
     {
         // Ray names do not match their use. The ray from upper left going right is stored as
         // rayUp, and the one from lower right going left is stored as rayDown.
-        Vector2 Right = new Vector2(transform.position.x - 0.3f, transform.position.y + 0.9f);
-        Vector2 left = new Vector2(transform.position.x - 0.4f, transform.position.y + 0.8f);
-        Vector2 up = new Vector2(transform.position.x + 0.3f, transform.position.y - 0.1f);
-        Vector2 down = new Vector2(transform.position.x + 0.4f, transform.position.y);
+        Vector2 upOrigin = new Vector2(transform.position.x - 0.3f, transform.position.y + 0.9f);
+        Vector2 leftOrigin = new Vector2(transform.position.x - 0.4f, transform.position.y + 0.8f);
+        Vector2 downOrigin = new Vector2(transform.position.x + 0.3f, transform.position.y - 0.1f);
+        Vector2 rightOrigin = new Vector2(transform.position.x + 0.4f, transform.position.y);
 
 
-        rayUp = CorgiRayCast(Right, Vector2.right, 0.6f, LayerMask, true, Color.yellow);
-        rayLeft = CorgiRayCast(left, Vector2.down, 0.8f, LayerMask, true, Color.yellow);
-        rayRight = CorgiRayCast(down, Vector2.up, 0.8f, LayerMask, true, Color.yellow);
-        rayDown = CorgiRayCast(up, Vector2.left, 0.6f, LayerMask, true, Color.yellow);
+        rayUp = CorgiRayCast(upOrigin, Vector2.right, 0.6f, LayerMask, true, Color.yellow);
+        rayLeft = CorgiRayCast(leftOrigin, Vector2.down, 0.8f, LayerMask, true, Color.yellow);
+        rayRight = CorgiRayCast(rightOrigin, Vector2.up, 0.8f, LayerMask, true, Color.yellow);
+        rayDown = CorgiRayCast(downOrigin, Vector2.left, 0.6f, LayerMask, true, Color.yellow);
 
         // Each hit pushes the bomb away from that side and drops it if carried.
         if (rayRight)
