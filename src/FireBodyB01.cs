@@ -93,7 +93,7 @@ public class FireBodyB01 : MonoBehaviour {
 
                 textPoint.GetComponent<MoveText>().SetText(PointsToAdd);
                 Vector3 tostring = new Vector3(transform.position.x, transform.position.y + 0.4f, transform.position.z);
-                GameObject textP = Instantiate(textPoint, tostring, Quaternion.identity);
+                Instantiate(textPoint, tostring, Quaternion.identity);
                 gameObject.tag = "Untagged";
                 gameObject.layer = 0;
             }
@@ -103,8 +103,7 @@ public class FireBodyB01 : MonoBehaviour {
 
     void Ice()
     {
-        Vector3 cube = transform.position;
-        cloneIce = Instantiate(IceCube, cube, Quaternion.identity);
+        cloneIce = Instantiate(IceCube, transform.position, Quaternion.identity);
         cloneIce.transform.SetParent(transform);
         // The cube is lifted 0.4 above the pivot to cover the body.
         cloneIce.transform.position = new Vector3(transform.position.x, transform.position.y + 0.4f, transform.position.z);
