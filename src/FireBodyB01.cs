@@ -92,8 +92,8 @@ public class FireBodyB01 : MonoBehaviour {
                 PersistentSingleton<GameManager>.Instance.AddPoints(PointsToAdd);
 
                 textPoint.GetComponent<MoveText>().SetText(PointsToAdd);
-                Vector3 tostring = new Vector3(transform.position.x, transform.position.y + 0.4f, transform.position.z);
-                Instantiate(textPoint, tostring, Quaternion.identity);
+                Vector3 textPosition = new Vector3(transform.position.x, transform.position.y + 0.4f, transform.position.z);
+                Instantiate(textPoint, textPosition, Quaternion.identity);
                 gameObject.tag = "Untagged";
                 gameObject.layer = 0;
             }
