@@ -110,30 +110,30 @@ public class FirePillarUp : MonoBehaviour {
 		// wide one (0.4, 1.2, 2.0, 2.8).
 		if(checkFirePillar){
 			Vector3 offSetCubeIce = transform.position;
-			CloneIce = Instantiate (CubeIceSmall, offSetCubeIce, Quaternion.identity) as GameObject;
+			CloneIce = Instantiate (CubeIceSmall, offSetCubeIce, Quaternion.identity);
 			Vector3 Offset = new Vector3(transform.position.x - 0.2f, transform.position.y + 0.4f, transform.position.z);
 			CloneIce.transform.position = Offset;
 
-			CloneIce1 = Instantiate (CubeIceSmall, offSetCubeIce, Quaternion.identity) as GameObject;
+			CloneIce1 = Instantiate (CubeIceSmall, offSetCubeIce, Quaternion.identity);
 			Offset = new Vector3(transform.position.x - 0.2f, transform.position.y + 1.2f, transform.position.z);
 			CloneIce1.transform.position = Offset;
 		}
 
 		if(!checkFirePillar){
 			Vector3 offSetCubeIce = transform.position;
-			CloneIce = Instantiate (CubeIceSmall, offSetCubeIce, Quaternion.identity) as GameObject;
+			CloneIce = Instantiate (CubeIceSmall, offSetCubeIce, Quaternion.identity);
 			Vector3 Offset = new Vector3(transform.position.x - 0.4f, transform.position.y + 0.4f, transform.position.z);
 			CloneIce.transform.position = Offset;
 
-			CloneIce1 = Instantiate (CubeIceSmall, offSetCubeIce, Quaternion.identity) as GameObject;
+			CloneIce1 = Instantiate (CubeIceSmall, offSetCubeIce, Quaternion.identity);
 			Offset = new Vector3(transform.position.x - 0.4f, transform.position.y + 1.2f, transform.position.z);
 			CloneIce1.transform.position = Offset;
 
-			CloneIce2 = Instantiate (CubeIceSmall, offSetCubeIce, Quaternion.identity) as GameObject;
+			CloneIce2 = Instantiate (CubeIceSmall, offSetCubeIce, Quaternion.identity);
 			Offset = new Vector3(transform.position.x - 0.4f, transform.position.y + 2.0f, transform.position.z);
 			CloneIce2.transform.position = Offset;
 
-			CloneIce3 = Instantiate (CubeIceSmall, offSetCubeIce, Quaternion.identity) as GameObject;
+			CloneIce3 = Instantiate (CubeIceSmall, offSetCubeIce, Quaternion.identity);
 			Offset = new Vector3(transform.position.x - 0.4f, transform.position.y + 2.8f, transform.position.z);
 			CloneIce3.transform.position = Offset;
 		}
@@ -143,18 +143,18 @@ public class FirePillarUp : MonoBehaviour {
 		checkIce = true;
 		if(checkFirePillar){
 			Vector3 offSetCubeIce = transform.position;
-			CloneIce = Instantiate (CubeIceSmall, offSetCubeIce, Quaternion.identity) as GameObject;
+			CloneIce = Instantiate (CubeIceSmall, offSetCubeIce, Quaternion.identity);
 			Vector3 Offset = new Vector3(transform.position.x - 0.2f, transform.position.y + 0.4f, transform.position.z);
 			CloneIce.transform.position = Offset;
 		}
 
 		if(!checkFirePillar){
 			Vector3 offSetCubeIce = transform.position;
-			CloneIce = Instantiate (CubeIceSmall, offSetCubeIce, Quaternion.identity) as GameObject;
+			CloneIce = Instantiate (CubeIceSmall, offSetCubeIce, Quaternion.identity);
 			Vector3 Offset = new Vector3(transform.position.x - 0.4f, transform.position.y + 0.4f, transform.position.z);
 			CloneIce.transform.position = Offset;
 
-			CloneIce1 = Instantiate (CubeIceSmall, offSetCubeIce, Quaternion.identity) as GameObject;
+			CloneIce1 = Instantiate (CubeIceSmall, offSetCubeIce, Quaternion.identity);
 			Offset = new Vector3(transform.position.x - 0.4f, transform.position.y + 1.2f, transform.position.z);
 			CloneIce1.transform.position = Offset;
 		}
