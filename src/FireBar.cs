@@ -20,9 +20,9 @@ public class FireBar : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if(x <= fireBar.Length-1 ){
-			GameObject obj = Instantiate(fireBar[x]);
-			obj.transform.parent = this.gameObject.transform;
-			obj.transform.position = new Vector2(GetComponent<Transform>().position.x + (x * sizeX), GetComponent<Transform>().position.y);
+			GameObject element = Instantiate(fireBar[x]);
+			element.transform.parent = this.gameObject.transform;
+			element.transform.position = new Vector2(GetComponent<Transform>().position.x + (x * sizeX), GetComponent<Transform>().position.y);
 			x++;
 		}
 		if(x > fireBar.Length-1 ){
