@@ -71,9 +71,9 @@ public class FireE10 : MonoBehaviour {
 			Fire4.GetComponent<FireEnemyE10>().Speed = new Vector2(speed4.x, speed4.y);
 		}
 	}
-	public void SetTimeDestroy(float tg)
+	public void SetTimeDestroy(float time)
 	{
-		TimeDestroy = tg;
+		TimeDestroy = time;
 	}
 	public void SetDirection(float x)
 	{
