@@ -1012,9 +1012,9 @@ public class EnemyE07B : MonoBehaviour
             EnemyState.Die1 = true;
         }
     }
-    public void SetHold(bool bom)
+    public void SetHold(bool held)
     {
-        hold = bom;
+        hold = held;
     }
 
     /// <summary>

@@ -237,9 +237,9 @@ public class EnemyE18 : MonoBehaviour {
 		}
 	}
 
-	public void SetHold(bool bom)
+	public void SetHold(bool held)
 	{
-		hold = bom;
+		hold = held;
 	}
 
 	void Die()

@@ -32,7 +32,7 @@ public class FireBoom : MonoBehaviour
     public AudioClip audioBoom3;
     bool checkAudioBoom3 = false;
 
-    bool hold1 = false;
+    bool throwRequested = false;
     bool checkHold = false;
     Vector2 vec;
 
@@ -107,13 +107,13 @@ public class FireBoom : MonoBehaviour
         }
         // A throw detaches the bomb, restores gravity and pushes it in the player's facing
         // direction, once per SetHold(true).
-        if (hold1)
+        if (throwRequested)
         {
             gameObject.transform.SetParent(null);
             TurnOnGravity();
             vec = new Vector2(player.localScale.x * ThrowForce.x, ThrowForce.y);
             _controller.SetForce(vec);
-            hold1 = false;
+            throwRequested = false;
             checkHold = true;
 
         }
@@ -198,9 +198,9 @@ public class FireBoom : MonoBehaviour
         _controller.Gravity = -25;
     }
 
-    public void SetHold(bool bom)
+    public void SetHold(bool held)
     {
-        hold1 = bom;
+        throwRequested = held;
     }
 
     void Run()
