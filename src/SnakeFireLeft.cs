@@ -267,25 +267,25 @@ public class SnakeFireLeft : MonoBehaviour {
 	{
 		// Each shot spawns at the snake's x,y with z forced to 0. The sign of the speeds picks one
 		// of four diagonal directions.
-		GameObject fire = Instantiate (Fire)as GameObject;
+		GameObject fire = Instantiate (Fire);
 		fire.transform.position = new Vector3 (GetComponent <Transform> ().position.x, GetComponent <Transform> ().position.y, 0.0f);
 		fire.GetComponent <Rigidbody2D> ().velocity = new Vector2 (-speedFireX, -speedFireY);
 	}
 	private void snakeFireLeftHigh ()
 	{
-		GameObject fire = Instantiate (Fire)as GameObject;
+		GameObject fire = Instantiate (Fire);
 		fire.transform.position = new Vector3 (GetComponent <Transform> ().position.x, GetComponent <Transform> ().position.y, 0.0f);
 		fire.GetComponent <Rigidbody2D> ().velocity = new Vector2 (-speedFireX, speedFireY);
 	}
 	private void snakeFireRightLow ()
 	{
-		GameObject fire = Instantiate (Fire)as GameObject;
+		GameObject fire = Instantiate (Fire);
 		fire.transform.position = new Vector3 (GetComponent <Transform> ().position.x, GetComponent <Transform> ().position.y, 0.0f);
 		fire.GetComponent <Rigidbody2D> ().velocity = new Vector2 (speedFireX, -speedFireY);
 	}
 	private void snakeFireRightHigh ()
 	{
-		GameObject fire = Instantiate (Fire)as GameObject;
+		GameObject fire = Instantiate (Fire);
 		fire.transform.position = new Vector3 (GetComponent <Transform> ().position.x, GetComponent <Transform> ().position.y, 0.0f);
 		fire.GetComponent <Rigidbody2D> ().velocity = new Vector2 (speedFireX, speedFireY);
 	}
@@ -301,7 +301,7 @@ public class SnakeFireLeft : MonoBehaviour {
 		Vector3 teman = transform.position;
 		// The ice block is parented to the snake, so it moves with the snake and is destroyed
 		// along with it. It is offset by distanceCubeIce in world x.
-		cloneIce = Instantiate (CubeIce, teman, Quaternion.Euler (0.0f, 0.0f, 90.0f)) as GameObject;
+		cloneIce = Instantiate (CubeIce, teman, Quaternion.Euler (0.0f, 0.0f, 90.0f));
 		Vector3 to;
 		to = new Vector3 (transform.position.x + distanceCubeIce, transform.position.y, transform.position.z);
 		cloneIce.transform.SetParent (transform);
