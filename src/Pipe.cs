@@ -34,12 +34,12 @@ public class Pipe: MonoBehaviour
         {
             // Set on the prefab before cloning, so the copy inherits checkenable = true.
             Enemy.GetComponent<EnableE00>().checkenable = true;
-            enemy = (GameObject)Instantiate(Enemy, Position, Quaternion.identity);
+            enemy = Instantiate(Enemy, Position, Quaternion.identity);
             Check(enemy, true);
         }
         if (check && checkItem)
         {
-            item = (GameObject)Instantiate(Item, Position, Quaternion.identity);
+            item = Instantiate(Item, Position, Quaternion.identity);
 
 
         }
