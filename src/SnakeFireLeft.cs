@@ -298,10 +298,9 @@ public class SnakeFireLeft : MonoBehaviour {
 	}
 	public void Ice ()
 	{
-		Vector3 teman = transform.position;
 		// The ice block is parented to the snake, so it moves with the snake and is destroyed
 		// along with it. It is offset by distanceCubeIce in world x.
-		cloneIce = Instantiate (CubeIce, teman, Quaternion.Euler (0.0f, 0.0f, 90.0f));
+		cloneIce = Instantiate (CubeIce, transform.position, Quaternion.Euler (0.0f, 0.0f, 90.0f));
 		Vector3 to;
 		to = new Vector3 (transform.position.x + distanceCubeIce, transform.position.y, transform.position.z);
 		cloneIce.transform.SetParent (transform);
