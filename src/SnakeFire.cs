@@ -445,8 +445,7 @@ public class SnakeFire : MonoBehaviour
 	/// </summary>
 	public void Ice()
 	{
-		Vector3 position = base.transform.position;
-		this.cloneIce = UnityEngine.Object.Instantiate<GameObject>(this.CubeIce, position, Quaternion.identity);
+		this.cloneIce = UnityEngine.Object.Instantiate<GameObject>(this.CubeIce, base.transform.position, Quaternion.identity);
 		Vector3 position2 = new Vector3(base.transform.position.x, base.transform.position.y + this.distanceCubeIce, base.transform.position.z);
 		this.cloneIce.transform.SetParent(base.transform);
 		this.cloneIce.transform.position = position2;
