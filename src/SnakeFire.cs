@@ -73,8 +73,8 @@ public class SnakeFire : MonoBehaviour
 		this.positionSnakeStart = base.transform.position.y;
 		this.animator = base.GetComponent<tk2dSpriteAnimator>();
 		// Needs an object tagged "Player" in the scene when this starts, or the next line fails.
-		GameObject gameObject = GameObject.FindGameObjectWithTag("Player");
-		this.MainCharactor = gameObject.transform;
+		GameObject player = GameObject.FindGameObjectWithTag("Player");
+		this.MainCharactor = player.transform;
 	}
 
 	private void Update()
@@ -394,9 +394,9 @@ public class SnakeFire : MonoBehaviour
 	/// </summary>
 	private void snakeFireLeftLow()
 	{
-		GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.Fire);
-		gameObject.transform.position = new Vector3(base.GetComponent<Transform>().position.x, base.GetComponent<Transform>().position.y, 0f);
-		gameObject.GetComponent<Rigidbody2D>().velocity = new Vector2(-this.speedFireX, -this.speedFireY);
+		GameObject fire = UnityEngine.Object.Instantiate<GameObject>(this.Fire);
+		fire.transform.position = new Vector3(base.GetComponent<Transform>().position.x, base.GetComponent<Transform>().position.y, 0f);
+		fire.GetComponent<Rigidbody2D>().velocity = new Vector2(-this.speedFireX, -this.speedFireY);
 	}
 
 	/// <summary>
@@ -404,9 +404,9 @@ public class SnakeFire : MonoBehaviour
 	/// </summary>
 	private void snakeFireLeftHigh()
 	{
-		GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.Fire);
-		gameObject.transform.position = new Vector3(base.GetComponent<Transform>().position.x, base.GetComponent<Transform>().position.y, 0f);
-		gameObject.GetComponent<Rigidbody2D>().velocity = new Vector2(-this.speedFireX, this.speedFireY);
+		GameObject fire = UnityEngine.Object.Instantiate<GameObject>(this.Fire);
+		fire.transform.position = new Vector3(base.GetComponent<Transform>().position.x, base.GetComponent<Transform>().position.y, 0f);
+		fire.GetComponent<Rigidbody2D>().velocity = new Vector2(-this.speedFireX, this.speedFireY);
 	}
 
 	/// <summary>
@@ -414,9 +414,9 @@ public class SnakeFire : MonoBehaviour
 	/// </summary>
 	private void snakeFireRightLow()
 	{
-		GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.Fire);
-		gameObject.transform.position = new Vector3(base.GetComponent<Transform>().position.x, base.GetComponent<Transform>().position.y, 0f);
-		gameObject.GetComponent<Rigidbody2D>().velocity = new Vector2(this.speedFireX, -this.speedFireY);
+		GameObject fire = UnityEngine.Object.Instantiate<GameObject>(this.Fire);
+		fire.transform.position = new Vector3(base.GetComponent<Transform>().position.x, base.GetComponent<Transform>().position.y, 0f);
+		fire.GetComponent<Rigidbody2D>().velocity = new Vector2(this.speedFireX, -this.speedFireY);
 	}
 
 	/// <summary>
@@ -424,9 +424,9 @@ public class SnakeFire : MonoBehaviour
 	/// </summary>
 	private void snakeFireRightHigh()
 	{
-		GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.Fire);
-		gameObject.transform.position = new Vector3(base.GetComponent<Transform>().position.x, base.GetComponent<Transform>().position.y, 0f);
-		gameObject.GetComponent<Rigidbody2D>().velocity = new Vector2(this.speedFireX, this.speedFireY);
+		GameObject fire = UnityEngine.Object.Instantiate<GameObject>(this.Fire);
+		fire.transform.position = new Vector3(base.GetComponent<Transform>().position.x, base.GetComponent<Transform>().position.y, 0f);
+		fire.GetComponent<Rigidbody2D>().velocity = new Vector2(this.speedFireX, this.speedFireY);
 	}
 
 	/// <summary>
@@ -446,9 +446,9 @@ public class SnakeFire : MonoBehaviour
 	public void Ice()
 	{
 		this.cloneIce = UnityEngine.Object.Instantiate<GameObject>(this.CubeIce, base.transform.position, Quaternion.identity);
-		Vector3 position2 = new Vector3(base.transform.position.x, base.transform.position.y + this.distanceCubeIce, base.transform.position.z);
+		Vector3 icePosition = new Vector3(base.transform.position.x, base.transform.position.y + this.distanceCubeIce, base.transform.position.z);
 		this.cloneIce.transform.SetParent(base.transform);
-		this.cloneIce.transform.position = position2;
+		this.cloneIce.transform.position = icePosition;
 	}
 
 	/// <summary>
