@@ -301,10 +301,10 @@ public class SnakeFireLeft : MonoBehaviour {
 		// The ice block is parented to the snake, so it moves with the snake and is destroyed
 		// along with it. It is offset by distanceCubeIce in world x.
 		cloneIce = Instantiate (CubeIce, transform.position, Quaternion.Euler (0.0f, 0.0f, 90.0f));
-		Vector3 to;
-		to = new Vector3 (transform.position.x + distanceCubeIce, transform.position.y, transform.position.z);
+		Vector3 icePosition;
+		icePosition = new Vector3 (transform.position.x + distanceCubeIce, transform.position.y, transform.position.z);
 		cloneIce.transform.SetParent (transform);
-		cloneIce.transform.position = to;
+		cloneIce.transform.position = icePosition;
 	}
 	private IEnumerator WaitForFrozen ()
 	{
