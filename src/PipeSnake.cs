@@ -9,12 +9,12 @@ public class PipeSnake : MonoBehaviour
     public GameObject[] Enemy;
     public Transform MainCharactor;
     public float startInstantiate;
-    int x;
+    int spawnCount;
     public float distancePosition;
     public bool check;
 	// Use this for initialization
 	void Start () {
-        x = 0;
+        spawnCount = 0;
         GameObject target = GameObject.FindGameObjectWithTag("Player");
         MainCharactor = target.transform;
 	}
@@ -23,18 +23,18 @@ public class PipeSnake : MonoBehaviour
 	void Update () {
         if (check)
         {
-            if (Mathf.Abs(transform.position.x - MainCharactor.transform.position.x) <= startInstantiate && x <= Enemy.Length - 1)
+            if (Mathf.Abs(transform.position.x - MainCharactor.transform.position.x) <= startInstantiate && spawnCount <= Enemy.Length - 1)
             {
                 Instantiate(Enemy[0], new Vector3(transform.position.x, transform.position.y + distancePosition, transform.position.z), Quaternion.identity);
-                x++;
+                spawnCount++;
             }
         }
         else
         {
-            if (Mathf.Abs(transform.position.x - MainCharactor.transform.position.x) <= startInstantiate && x <= Enemy.Length - 1)
+            if (Mathf.Abs(transform.position.x - MainCharactor.transform.position.x) <= startInstantiate && spawnCount <= Enemy.Length - 1)
             {
                 Instantiate(Enemy[0], new Vector3(transform.position.x + distancePosition, transform.position.y, transform.position.z), Quaternion.identity);
-                x++;
+                spawnCount++;
             }
         }
         
