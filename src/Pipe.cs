@@ -54,15 +54,15 @@ public class Pipe: MonoBehaviour
         check = false;
     }
 
-    void Check(GameObject enemy, bool x )
+    void Check(GameObject enemy, bool active )
     {
         for (int i = 0; i < enemy.transform.childCount; i++)
         {
-            enemy.transform.GetChild(i).gameObject.SetActive(x);
+            enemy.transform.GetChild(i).gameObject.SetActive(active);
         }
         foreach (Behaviour behaviour in enemy.GetComponents<Behaviour>())
         {
-            behaviour.enabled = x;
+            behaviour.enabled = active;
         }
         // Check enables every behaviour, then turns EnableE00 back off on the clone.
         enemy.GetComponent<EnableE00>().enabled = false;
