@@ -7,7 +7,7 @@ public class RollingSpikeParent : MonoBehaviour
 {
     public GameObject RollingSpike; public float SpeedRun, SpeedDown, Distance;
     public GameObject Mainchar;
-    bool End,LeftRight;
+    bool End,RollRight;
     void Start()
     {
         Mainchar = GameObject.FindGameObjectWithTag("Player");
@@ -16,10 +16,10 @@ public class RollingSpikeParent : MonoBehaviour
     {
         if (SpeedRun >= 0)
         {
-            LeftRight = true;
+            RollRight = true;
         }
-        else LeftRight = false;
-        if (LeftRight)
+        else RollRight = false;
+        if (RollRight)
         {
             // For a rightward roll the player must be at least Distance to the right; End keeps
             // this to one launch.
@@ -29,7 +29,7 @@ public class RollingSpikeParent : MonoBehaviour
                 End = true;
             }
         }
-        if (!LeftRight)
+        if (!RollRight)
         {
             // For a leftward roll this fires whenever the player is within Distance to the left or
             // anywhere to the right.
