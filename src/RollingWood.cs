@@ -16,7 +16,7 @@ public class RollingWood : MonoBehaviour
     private GameObject player;
     public float offSetY = 0.3f;
     public float LengthT = 0.8f, SpeedSlope, SpeedIdle;
-    private RaycastHit2D rayLeft, rayRight, rayTop, rayTop2, rayTop3, rayDown, rayThungR, rayThungL;
+    private RaycastHit2D rayLeft, rayRight, rayTop, rayTop2, rayTop3, rayThung, rayThungR, rayThungL;
     public float RayLength, RayLengthRL;
     public LayerMask LayerMaskGround, LayerMaskPlayer;
     public LayerMask LayerThung;
@@ -43,7 +43,7 @@ public class RollingWood : MonoBehaviour
         (rayRight && horizontalMove > 0)
         || (rayLeft && horizontalMove < 0) || horizontalMove == 0)
         {
-            if (!rayDown)
+            if (!rayThung)
             {
                 KillEnemy.SetActive(false); _controller.SetHorizontalForce(0);//vật ko lăn
                 movingPlatforms.SetSpeed(Vector2.zero);
@@ -55,7 +55,7 @@ public class RollingWood : MonoBehaviour
         }
         // stopped skips this test, so the stop above wins over any push in the same frame.
         if (!stopped && ((horizontalMove > 0 && !rayRight) || (horizontalMove < 0 && !rayLeft) ||
-        (rayDown || rayThungL || rayThungR))) //bắt player đẩy hoặc thứ đẩy 
+        (rayThung || rayThungL || rayThungR))) //bắt player đẩy hoặc thứ đẩy 
         {
             // A frozen player cannot set the log rolling.
             if (!player.GetComponent <MainCharacter>().BehaviorState.Frozen)
@@ -83,7 +83,7 @@ public class RollingWood : MonoBehaviour
         }
         // On a crate the log keeps its height with gravity off; otherwise gravity is -5 so it
         // falls.
-        if (rayDown)
+        if (rayThung)
         {
             _controller.SetVerticalForce(0); 
             _controller.Gravity = 0;
@@ -115,8 +115,8 @@ public class RollingWood : MonoBehaviour
         Vector2 rayMiddle = new Vector2(transform.position.x, transform.position.y);
         Vector2 rayRight1 = new Vector2(transform.position.x + 0.35f + offSet, transform.position.y);
         Vector2 rayRight2 = new Vector2(transform.position.x - 0.35f + offSet, transform.position.y);
-        // Despite its name, rayDown is a horizontal ray for crates, cast offSetY below centre.
-        rayDown = CorgiRayCast(rayUp, Vector2.right, LengthT, LayerThung, true, Color.blue);
+        // rayThung is a horizontal ray for crates, cast offSetY below centre.
+        rayThung = CorgiRayCast(rayUp, Vector2.right, LengthT, LayerThung, true, Color.blue);
         rayLeft = CorgiRayCast(rayDown2, Vector2.left, RayLengthRL, LayerMaskGround, true, Color.red);
         rayRight = CorgiRayCast(rayDown1, Vector2.right, RayLengthRL, LayerMaskGround, true, Color.red);
         rayTop = CorgiRayCast(rayMiddle, Vector2.up, RayLength, LayerMaskPlayer, true, Color.red);
