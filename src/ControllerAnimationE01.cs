@@ -19,7 +19,7 @@ public class ControllerAnimationE01 : MonoBehaviour {
         if (AnimationFly()) { return; }
         if (AnimationSleep()) { return; }
         if (AnimationSpin()) { return; }
-        if (AnimationakeUp()) { return; }
+        if (AnimationWakeUp()) { return; }
 
         AnimationIdle();
     }
@@ -93,7 +93,7 @@ public class ControllerAnimationE01 : MonoBehaviour {
         return false;
     }
 
-    private bool AnimationakeUp() {
+    private bool AnimationWakeUp() {
         if (Enemy.EnemyState.WakeUp) {
             GetComponentInChildren<tk2dSpriteAnimator>().Play("Wake Up");
             return true;
