@@ -42,8 +42,8 @@ public class WordMap : MonoBehaviour
     private int next;
     private bool check;
     private bool checkPlay;
-    private int i = 1;
-    private int j = 1;
+    private int diamondKey = 1;
+    private int resetDiamondKey = 1;
 
     void Start()
     {
@@ -71,8 +71,8 @@ public class WordMap : MonoBehaviour
             Point[1].GetComponent<MapLevel>().Yellow = true;
             for (int t = 1; t < Point.Length; t++)
             {
-                PlayerPrefs.SetInt(Convert.ToString(j), 0);
-                j++;
+                PlayerPrefs.SetInt(Convert.ToString(resetDiamondKey), 0);
+                resetDiamondKey++;
             }
         }
         if (numberUnlock > 1)
@@ -105,9 +105,9 @@ public class WordMap : MonoBehaviour
     }
 
     /// <summary>
-    /// Marks levels blue and loads their diamond counts until i reaches numberUnlock; i is a field,
-    /// so calling this twice would continue counting. Example: numberUnlock 3 marks two levels,
-    /// reading keys "1" and "2".
+    /// Marks levels blue and loads their diamond counts until diamondKey reaches numberUnlock;
+    /// diamondKey is a field, so calling this twice would continue counting. Example: numberUnlock 3
+    /// marks two levels, reading keys "1" and "2".
     /// </summary>
     void Calculator()
     {
@@ -117,9 +117,9 @@ public class WordMap : MonoBehaviour
             {
                 Point[t].GetComponent<MapLevel>().Blue = true;
                 //Nhan dk so luong kim cuong
-                Point[t].GetComponent<MapLevel>().numberDiamond = PlayerPrefs.GetInt(Convert.ToString(i));
-                i++;
-                if (i >= numberUnlock)
+                Point[t].GetComponent<MapLevel>().numberDiamond = PlayerPrefs.GetInt(Convert.ToString(diamondKey));
+                diamondKey++;
+                if (diamondKey >= numberUnlock)
                 {
                     return;
                 }
