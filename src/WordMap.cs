@@ -227,14 +227,14 @@ public class WordMap : MonoBehaviour
     {
         if (PlayerPrefs.GetInt("NextLevel") == 1)
         {
-            int t = 0;
+            int levelsFound = 0;
             PlayerPrefs.SetInt("NextLevel", 0);
             for (int i = PlayerPrefs.GetInt("PointPlaying"); i < Point.Length; i++)
             {
                 if (Point[i].GetComponent<MapLevel>() != null)
                 {
-                    t = t + 1;
-                    if (t >= 2)
+                    levelsFound = levelsFound + 1;
+                    if (levelsFound >= 2)
                     {
                         nextLevel = true;
                         next = i;
