@@ -14,7 +14,7 @@ public class GameManagerInWorldMap : MonoBehaviour {
 	int i;
 	public GameObject[] PointBonus;
 	bool checkMove;
-	Vector3 vector;
+	Vector3 velocity;
 	int startPos;
 	int endPos;
 	bool checkPointStart;
@@ -203,25 +203,25 @@ public class GameManagerInWorldMap : MonoBehaviour {
 			if (startPos < endPos) {
 				if (Mathf.Abs (MainChar.transform.position.x - PointMove [startPos + 1].transform.position.x) < 0.05f
 					&& Mathf.Abs (MainChar.transform.position.y - PointMove [startPos + 1].transform.position.y) < 0.05f) {
-					vector = Vector3.zero;
+					velocity = Vector3.zero;
 				} else {
 					// Moves along the segment vector per second, so one segment takes about a
 					// second whatever its length.
-					vector = new Vector3 (PointMove [startPos + 1].transform.position.x - PointMove [startPos].transform.position.x,
+					velocity = new Vector3 (PointMove [startPos + 1].transform.position.x - PointMove [startPos].transform.position.x,
 						PointMove [startPos + 1].transform.position.y - PointMove [startPos].transform.position.y,
 						PointMove [startPos + 1].transform.position.z - PointMove [startPos].transform.position.z);
 				}
 			} else if (startPos > endPos) {
 				if (Mathf.Abs (MainChar.transform.position.x - PointMove [startPos - 1].transform.position.x) < 0.05f
 					&& Mathf.Abs (MainChar.transform.position.y - PointMove [startPos - 1].transform.position.y) < 0.05f) {
-					vector = Vector3.zero;
+					velocity = Vector3.zero;
 				} else {
-					vector = new Vector3 (PointMove [startPos - 1].transform.position.x - PointMove [startPos].transform.position.x,
+					velocity = new Vector3 (PointMove [startPos - 1].transform.position.x - PointMove [startPos].transform.position.x,
 						PointMove [startPos - 1].transform.position.y - PointMove [startPos].transform.position.y,
 						PointMove [startPos - 1].transform.position.z - PointMove [startPos].transform.position.z);
 				}
 			}
-			MainChar.transform.Translate (vector * Time.deltaTime);
+			MainChar.transform.Translate (velocity * Time.deltaTime);
 		}
 	}
 	/// <summary>
@@ -234,7 +234,7 @@ public class GameManagerInWorldMap : MonoBehaviour {
 		{
 			if (Mathf.Abs (MainChar.transform.position.y - end.y) < 0.1f) 
 			{
-				vector = Vector3.zero;
+				velocity = Vector3.zero;
 				checkStartPointEndBonus = false;
 				checkEndBonus = false;
 				Debug.Log ("bonus -> point end");
@@ -244,7 +244,7 @@ public class GameManagerInWorldMap : MonoBehaviour {
 			} 
 		}
 		Debug.Log ("bonus -> point");
-		vector = new Vector3 (end.x - start.x, end.y - start.y, 0);
-		MainChar.transform.Translate (vector * Time.deltaTime);
+		velocity = new Vector3 (end.x - start.x, end.y - start.y, 0);
+		MainChar.transform.Translate (velocity * Time.deltaTime);
 	}
 }
