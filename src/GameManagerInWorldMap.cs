@@ -149,24 +149,22 @@ public class GameManagerInWorldMap : MonoBehaviour {
 		{
 			if (Mathf.Abs (PointBonus [i].transform.position.x - player.position.x) < 0.1f
 				&& Mathf.Abs (PointBonus [i].transform.position.y - player.position.y) < 0.1f) {
-				int j = i;
 				checkPointStart = false;
 				Debug.Log ("start bonus  " + i);
-				SetStartBonus (PointBonus [j].transform.position);
+				SetStartBonus (PointBonus [i].transform.position);
 				// The first NodeInfo.Node entry is the path node this bonus node links to.
-				SetEndBonus (PointBonus [j].GetComponent<NodeInfo> ().Node [0].transform.position);
+				SetEndBonus (PointBonus [i].GetComponent<NodeInfo> ().Node [0].transform.position);
 				checkStartBonus = true;
 			} else if (Mathf.Abs (PointBonus [i].transform.position.x - touchPos.x) < 0.1f) {
 				if (Mathf.Abs (PointBonus [i].transform.position.y - touchPos.y) < 0.1f) {
-					int j = i;
 					Debug.Log ("end Bonus  " + i);
 					checkPointEnd = false;
 					// Also scans the main path from the linked node so the tapped bonus sets a
 					// start point.
 					StartEndPointMove(PointBonus [i].GetComponent<NodeInfo>().Node [0].transform.position);
 					checkEndBonus = true;
-					SetEndBonus (PointBonus [j].transform.position);
-					SetStartBonus (PointBonus [j].GetComponent<NodeInfo>().Node [0].transform.position);
+					SetEndBonus (PointBonus [i].transform.position);
+					SetStartBonus (PointBonus [i].GetComponent<NodeInfo>().Node [0].transform.position);
 
 				}
 			}	
