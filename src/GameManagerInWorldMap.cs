@@ -48,15 +48,11 @@ public class GameManagerInWorldMap : MonoBehaviour {
 	{
 		// Delay and Delay2 run one second after MovePlayer and step start one node toward the end
 		// before moving again.
-		int u = startPos + 1; int v = endPos;
-
-		MovePlayer (u, v);
+		MovePlayer (startPos + 1, endPos);
 	}
 	void Delay2()
 	{
-		int u = startPos - 1; int v = endPos;
-
-		MovePlayer (u, v);
+		MovePlayer (startPos - 1, endPos);
 	}
 	void SetEndBonus(Vector3 x)
 	{
