@@ -36,13 +36,13 @@ public class GameManagerInWorldMap : MonoBehaviour {
         }
         player = playerObject.transform;
 	}
-	void SetStart(int u)
+	void SetStart(int start)
 	{
-		startPos = u;
+		startPos = start;
 	}
-	void SetEnd(int v)
+	void SetEnd(int end)
 	{
-		endPos = v;
+		endPos = end;
 	}
 	void Delay()
 	{
@@ -54,13 +54,13 @@ public class GameManagerInWorldMap : MonoBehaviour {
 	{
 		MovePlayer (startPos - 1, endPos);
 	}
-	void SetEndBonus(Vector3 x)
+	void SetEndBonus(Vector3 position)
 	{
-		EndBonus = x;
+		EndBonus = position;
 	}
-	void SetStartBonus(Vector3 x)
+	void SetStartBonus(Vector3 position)
 	{
-		StartBonus = x;
+		StartBonus = position;
 	}
 	// Update is called once per frame
 	void Update () 
@@ -166,22 +166,22 @@ public class GameManagerInWorldMap : MonoBehaviour {
 			}	
 		}
 	}
-	void MovePlayer(int u, int v)
+	void MovePlayer(int start, int end)
 	{
 		// Equal indices leave checkMove unchanged, so nothing new starts.
-		if (u < v) 
+		if (start < end) 
 		{
-			SetStart (u);
-			SetEnd (v);
+			SetStart (start);
+			SetEnd (end);
 			checkMove = true;
 			Invoke ("Delay", 1f);
 
-		} else if (u > v) {
-			SetStart (u);
-			SetEnd (v);
+		} else if (start > end) {
+			SetStart (start);
+			SetEnd (end);
 			checkMove = true;
 			Invoke ("Delay2", 1f);
-		} else if (u == v) {
+		} else if (start == end) {
 			return;
 		}
 	}
