@@ -109,54 +109,54 @@ public class FirePillarUp : MonoBehaviour {
 		// Ice cubes are stacked 0.8 apart from y + 0.4: two for the narrow pillar, four for the
 		// wide one (0.4, 1.2, 2.0, 2.8).
 		if(checkFirePillar){
-			Vector3 offSetCubeIce = transform.position;
-			CloneIce = Instantiate (CubeIceSmall, offSetCubeIce, Quaternion.identity);
-			Vector3 Offset = new Vector3(transform.position.x - 0.2f, transform.position.y + 0.4f, transform.position.z);
-			CloneIce.transform.position = Offset;
+			Vector3 spawnPosition = transform.position;
+			CloneIce = Instantiate (CubeIceSmall, spawnPosition, Quaternion.identity);
+			Vector3 icePosition = new Vector3(transform.position.x - 0.2f, transform.position.y + 0.4f, transform.position.z);
+			CloneIce.transform.position = icePosition;
 
-			CloneIce1 = Instantiate (CubeIceSmall, offSetCubeIce, Quaternion.identity);
-			Offset = new Vector3(transform.position.x - 0.2f, transform.position.y + 1.2f, transform.position.z);
-			CloneIce1.transform.position = Offset;
+			CloneIce1 = Instantiate (CubeIceSmall, spawnPosition, Quaternion.identity);
+			icePosition = new Vector3(transform.position.x - 0.2f, transform.position.y + 1.2f, transform.position.z);
+			CloneIce1.transform.position = icePosition;
 		}
 
 		if(!checkFirePillar){
-			Vector3 offSetCubeIce = transform.position;
-			CloneIce = Instantiate (CubeIceSmall, offSetCubeIce, Quaternion.identity);
-			Vector3 Offset = new Vector3(transform.position.x - 0.4f, transform.position.y + 0.4f, transform.position.z);
-			CloneIce.transform.position = Offset;
+			Vector3 spawnPosition = transform.position;
+			CloneIce = Instantiate (CubeIceSmall, spawnPosition, Quaternion.identity);
+			Vector3 icePosition = new Vector3(transform.position.x - 0.4f, transform.position.y + 0.4f, transform.position.z);
+			CloneIce.transform.position = icePosition;
 
-			CloneIce1 = Instantiate (CubeIceSmall, offSetCubeIce, Quaternion.identity);
-			Offset = new Vector3(transform.position.x - 0.4f, transform.position.y + 1.2f, transform.position.z);
-			CloneIce1.transform.position = Offset;
+			CloneIce1 = Instantiate (CubeIceSmall, spawnPosition, Quaternion.identity);
+			icePosition = new Vector3(transform.position.x - 0.4f, transform.position.y + 1.2f, transform.position.z);
+			CloneIce1.transform.position = icePosition;
 
-			CloneIce2 = Instantiate (CubeIceSmall, offSetCubeIce, Quaternion.identity);
-			Offset = new Vector3(transform.position.x - 0.4f, transform.position.y + 2.0f, transform.position.z);
-			CloneIce2.transform.position = Offset;
+			CloneIce2 = Instantiate (CubeIceSmall, spawnPosition, Quaternion.identity);
+			icePosition = new Vector3(transform.position.x - 0.4f, transform.position.y + 2.0f, transform.position.z);
+			CloneIce2.transform.position = icePosition;
 
-			CloneIce3 = Instantiate (CubeIceSmall, offSetCubeIce, Quaternion.identity);
-			Offset = new Vector3(transform.position.x - 0.4f, transform.position.y + 2.8f, transform.position.z);
-			CloneIce3.transform.position = Offset;
+			CloneIce3 = Instantiate (CubeIceSmall, spawnPosition, Quaternion.identity);
+			icePosition = new Vector3(transform.position.x - 0.4f, transform.position.y + 2.8f, transform.position.z);
+			CloneIce3.transform.position = icePosition;
 		}
 	}
 
 	public void IceSmall(){
 		checkIce = true;
 		if(checkFirePillar){
-			Vector3 offSetCubeIce = transform.position;
-			CloneIce = Instantiate (CubeIceSmall, offSetCubeIce, Quaternion.identity);
-			Vector3 Offset = new Vector3(transform.position.x - 0.2f, transform.position.y + 0.4f, transform.position.z);
-			CloneIce.transform.position = Offset;
+			Vector3 spawnPosition = transform.position;
+			CloneIce = Instantiate (CubeIceSmall, spawnPosition, Quaternion.identity);
+			Vector3 icePosition = new Vector3(transform.position.x - 0.2f, transform.position.y + 0.4f, transform.position.z);
+			CloneIce.transform.position = icePosition;
 		}
 
 		if(!checkFirePillar){
-			Vector3 offSetCubeIce = transform.position;
-			CloneIce = Instantiate (CubeIceSmall, offSetCubeIce, Quaternion.identity);
-			Vector3 Offset = new Vector3(transform.position.x - 0.4f, transform.position.y + 0.4f, transform.position.z);
-			CloneIce.transform.position = Offset;
+			Vector3 spawnPosition = transform.position;
+			CloneIce = Instantiate (CubeIceSmall, spawnPosition, Quaternion.identity);
+			Vector3 icePosition = new Vector3(transform.position.x - 0.4f, transform.position.y + 0.4f, transform.position.z);
+			CloneIce.transform.position = icePosition;
 
-			CloneIce1 = Instantiate (CubeIceSmall, offSetCubeIce, Quaternion.identity);
-			Offset = new Vector3(transform.position.x - 0.4f, transform.position.y + 1.2f, transform.position.z);
-			CloneIce1.transform.position = Offset;
+			CloneIce1 = Instantiate (CubeIceSmall, spawnPosition, Quaternion.identity);
+			icePosition = new Vector3(transform.position.x - 0.4f, transform.position.y + 1.2f, transform.position.z);
+			CloneIce1.transform.position = icePosition;
 		}
 	}
 

@@ -168,9 +168,9 @@ public class FishFly : MonoBehaviour {
 		// Rotated 90 degrees and parented to the fish so it moves with it; destroyed after the
 		// same 6 seconds as the freeze.
 		CloneIce = Instantiate (CubeIce, transform.position, Quaternion.Euler (0f, 0.0f, 90.0f));
-		Vector3 Offset = new Vector3(transform.position.x, transform.position.y + distanceCubeIce, transform.position.z);
+		Vector3 icePosition = new Vector3(transform.position.x, transform.position.y + distanceCubeIce, transform.position.z);
 		CloneIce.transform.SetParent(transform);
-		CloneIce.transform.position = Offset;
+		CloneIce.transform.position = icePosition;
 
 		Destroy (CloneIce, 6f);
 	}
