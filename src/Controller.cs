@@ -255,7 +255,7 @@ public class Controller : MonoBehaviour
         {
             // Spreads rays evenly from bottom to top; with a single ray this divides by zero, so
             // NumberOfHorizontalRays must be at least 2.
-            var rayOrigin = Vector2.Lerp(rayOriginMin, rayOriginMax, (float)i / (float)(NumberOfHorizontalRays - 1));
+            var rayOrigin = Vector2.Lerp(rayOriginMin, rayOriginMax, (float)i / (NumberOfHorizontalRays - 1));
 
             // Only the lowest ray, and only when grounded last frame, may hit edge-collider
             // platforms; the rest ignore them so they can be passed through.
@@ -347,7 +347,7 @@ public class Controller : MonoBehaviour
 
         for (var i = 0; i < NumberOfHorizontalRays; i++)
         {
-            var rayOrigin = Vector2.Lerp(rayOriginMin, rayOriginMax, (float)i / (float)(NumberOfHorizontalRays - 1));
+            var rayOrigin = Vector2.Lerp(rayOriginMin, rayOriginMax, (float)i / (NumberOfHorizontalRays - 1));
 
             if (State.WasGroundedLastFrame && i == 0)
             {
@@ -439,7 +439,7 @@ public class Controller : MonoBehaviour
 
         for (var i = 0; i < NumberOfVerticalRays; i++)
         {
-            var rayOrigin = Vector2.Lerp(rayOriginMin, rayOriginMax, (float)i / (float)(NumberOfVerticalRays - 1));
+            var rayOrigin = Vector2.Lerp(rayOriginMin, rayOriginMax, (float)i / (NumberOfVerticalRays - 1));
             // Rising from the air ignores edge-collider platforms so a jump can pass up through
             // them.
             if ((_newPosition.y > 0) && (!State.WasGroundedLastFrame))
